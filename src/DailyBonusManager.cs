@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections;
+using Main.Common;
 using UnityEngine;
 using UnityEngine.Networking;
 

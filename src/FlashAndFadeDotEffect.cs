@@ -32,9 +32,23 @@ public class FlashAndFadeDotEffect : MonoBehaviour
 
 	public void Flash()
 	{
+		if (this.tweenId.HasValue)
+		{
+			DOTween.Kill(this.tweenId.Value, false);
+		}
+		this.tweenId = this.GetInstanceID();
+		this.dot.color = this.alphaWhite;
+		this.dot.DOFade(1f, this.fadeInTime).SetId(this.tweenId.Value).OnComplete(this.FadeOut);
 	}
 
 	private void FadeOut()
 	{
+		this.dot.DOFade(0f, this.fadeOutTime).SetId(this.tweenId.Value).OnComplete(delegate
+		{
+			if (this.onComplete != null)
+			{
+				this.onComplete();
+			}
+		});
 	}
 }

@@ -33,6 +33,7 @@ public static class Log
                 sb.Append(", ");
             }
         }
+        UnityEngine.Debug.Log(sb.ToString());
     }
 
     [Conditional("DEVELOPMENT_BUILD"), Conditional("UNITY_EDITOR")]

@@ -3,6 +3,7 @@
  * while fading the image out, optionally plays the hint sound, and on completion signals
  * subscribers once and destroys the object.
  */
+using System;
 using DG.Tweening;
 using Main.Game;
 using UniRx;

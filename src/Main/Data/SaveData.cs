@@ -166,7 +166,7 @@ namespace Main.Data
             }
         }
 
-        public void AddHintItem(int count, bool withApply = true)
+        public void AddHintItem(int count = 1, bool withApply = true)
         {
             hintItemCount += count;
             if (hintItemCount > 999)

@@ -168,12 +168,12 @@ namespace Main.Game
             }
         }
         /// <summary>
-        /// Maps owning the remove-ads item to Type.Ad and not owning it to Type.Both, and is passed
+        /// Maps owning the remove-ads item to Type.NoAd and not owning it to Type.Ad, and is passed
         /// to both result dialog calls.
         /// </summary>
         private ResultDialogController.Type DialogTypeByRemoveAds
         {
-            get { return SaveData.Instance.HasRemoveAdsItem ? ResultDialogController.Type.Ad : ResultDialogController.Type.Both; }
+            get { return SaveData.Instance.HasRemoveAdsItem ? ResultDialogController.Type.NoAd : ResultDialogController.Type.Ad; }
         }
 
         [SerializeField]
