@@ -68,7 +68,7 @@ public static class StageFinishProcessHelper
 
         if (isReviewRequest)
         {
-            return SceneData.EnableIncentiveReview && !saveData.CanPlay(1)
+            return SceneData.EnableIncentiveReview
                 ? ClearDialogController.ClearDialogType.ReviewRequestWithIncentiveChanceAtLevel2
                 : ClearDialogController.ClearDialogType.ReviewRequest;
         }

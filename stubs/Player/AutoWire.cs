@@ -1,11 +1,12 @@
 /*
  * Stand-in for the inspector's work on the player's blank scene: fills every serialized field a
- * script holds that is still empty with a blank child named after the field (Text, Image,
- * RawImage, Button, GameObject, Transform, RectTransform, any component), and null lists and
- * arrays with empty ones, as Unity's serializer would.
+ * script holds that is still empty, as Unity's serializer would (null lists and arrays with empty
+ * ones) and as the scene's author would: with the descendant named after the field (fooText ->
+ * FooText), or else a new blank child of that name (Text, Image, Button, GameObject, Transform,
+ * any component) inside the descendant Foo or FooButton, or the script's own object. A Button
+ * field takes the script's own Button when it has one.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -21,106 +22,85 @@ namespace OneLinePlayer
         /// </summary>
         public static void Fill(GameObject root)
         {
-            var pending = new Queue<GameObject>();
-            pending.Enqueue(root);
-            while (pending.Count > 0)
+            foreach (var behaviour in root.GetComponents<MonoBehaviour>())
             {
-                var go = pending.Dequeue();
-                foreach (var behaviour in go.GetComponents<MonoBehaviour>())
+                if (behaviour.GetType().Assembly != typeof(MonoBehaviour).Assembly)
                 {
-                    if (behaviour == null || behaviour.GetType().Assembly == typeof(MonoBehaviour).Assembly)
-                    {
-                        continue;
-                    }
                     FillFields(behaviour);
                 }
-                foreach (Transform child in go.transform)
-                {
-                    pending.Enqueue(child.gameObject);
-                }
             }
-        }
-
-        public static IEnumerable<FieldInfo> SerializedFields(Type type)
-        {
-            for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
+            foreach (Transform child in root.transform)
             {
-                foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly || field.IsStatic)
-                    {
-                        continue;
-                    }
-                    if (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
-                    {
-                        yield return field;
-                    }
-                }
+                Fill(child.gameObject);
             }
         }
 
         private static void FillFields(MonoBehaviour behaviour)
         {
-            foreach (var field in SerializedFields(behaviour.GetType()))
+            for (var t = behaviour.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                var type = field.FieldType;
-                var value = field.GetValue(behaviour);
-                if (typeof(Object).IsAssignableFrom(type))
+                foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    // Fields typed as the game's own scripts are wired by hand or set at run time.
-                    if (type.Assembly != typeof(Object).Assembly)
+                    var type = field.FieldType;
+                    var value = field.GetValue(behaviour);
+                    if (field.IsInitOnly || !(field.IsPublic || field.IsDefined(typeof(SerializeField), true)) || value != null)
                     {
                         continue;
                     }
-                    if ((value as Object) != null)
+                    if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
                     {
-                        continue;
+                        field.SetValue(behaviour, Array.CreateInstance(type.GetElementType(), 0));
                     }
-                    var made = MakeChild(behaviour.gameObject, ChildName(field.Name), type);
-                    if (made != null)
+                    else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(type.GetGenericArguments()[0]))
                     {
-                        field.SetValue(behaviour, made);
+                        field.SetValue(behaviour, Activator.CreateInstance(type));
                     }
-                }
-                else if (value == null && type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
-                {
-                    field.SetValue(behaviour, Array.CreateInstance(type.GetElementType(), 0));
-                }
-                else if (value == null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)
-                         && typeof(Object).IsAssignableFrom(type.GetGenericArguments()[0]))
-                {
-                    field.SetValue(behaviour, Activator.CreateInstance(type));
+                    // Fields typed as the game's own scripts are wired by hand or set at run time;
+                    // assets (clips, sprites) are never made here.
+                    else if (type.Assembly == typeof(Object).Assembly && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+                    {
+                        field.SetValue(behaviour, Make(behaviour, char.ToUpperInvariant(field.Name[0]) + field.Name.Substring(1), type));
+                    }
                 }
             }
         }
 
-        private static string ChildName(string fieldName)
+        private static Object Make(MonoBehaviour behaviour, string name, Type type)
         {
-            return char.ToUpperInvariant(fieldName[0]) + fieldName.Substring(1);
+            var own = behaviour.GetComponent<Button>();
+            if (type == typeof(Button) && own != null)
+            {
+                return own;
+            }
+            var go = Find(behaviour.transform, name);
+            if (go == null)
+            {
+                var stem = name.EndsWith("Text") ? name.Substring(0, name.Length - 4) : name;
+                go = Scene.Child(Find(behaviour.transform, stem) ?? Find(behaviour.transform, stem + "Button") ?? behaviour.gameObject, name);
+                if (type == typeof(Button))
+                {
+                    go.AddComponent<Image>();
+                }
+            }
+            if (type == typeof(GameObject))
+            {
+                return go;
+            }
+            return go.GetComponent(type) ?? go.AddComponent(type);
         }
 
         /// <summary>
-        /// A blank child for a field of this type, or null for assets (clips, sprites, prefabs'
-        /// data) that are never made here.
+        /// The first descendant of that name, any case.
         /// </summary>
-        private static Object MakeChild(GameObject parent, string name, Type type)
+        private static GameObject Find(Transform parent, string name)
         {
-            if (type == typeof(GameObject))
+            foreach (Transform child in parent)
             {
-                return Scene.Child(parent, name);
-            }
-            if (type == typeof(Transform) || type == typeof(RectTransform))
-            {
-                return Scene.Child(parent, name).transform;
-            }
-            if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-            {
-                var child = Scene.Child(parent, name);
-                if (type == typeof(Button))
+                var found = string.Equals(child.name, name, StringComparison.OrdinalIgnoreCase) ? child.gameObject : Find(child, name);
+                if (found != null)
                 {
-                    child.AddComponent<Image>();
+                    return found;
                 }
-                return child.AddComponent(type);
             }
             return null;
         }

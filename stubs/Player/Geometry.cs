@@ -17,44 +17,17 @@ namespace OneLinePlayer
         /// </summary>
         public static IEnumerable<GameObject> DrawOrder(GameObject root)
         {
-            if (root == null || !root.activeInHierarchy)
+            if (root.activeInHierarchy)
             {
-                yield break;
-            }
-            yield return root;
-            for (int i = 0; i < root.transform.childCount; i++)
-            {
-                foreach (var go in DrawOrder(root.transform.GetChild(i).gameObject))
+                yield return root;
+                foreach (Transform child in root.transform)
                 {
-                    yield return go;
+                    foreach (var go in DrawOrder(child.gameObject))
+                    {
+                        yield return go;
+                    }
                 }
             }
-        }
-
-        public static int DrawIndex(GameObject root, GameObject target)
-        {
-            int index = 0;
-            foreach (var go in DrawOrder(root))
-            {
-                if (go == target)
-                {
-                    return index;
-                }
-                index++;
-            }
-            return -1;
-        }
-
-        public static bool IsSelfOrDescendant(GameObject go, GameObject ancestor)
-        {
-            for (var t = go.transform; t != null; t = t.parent)
-            {
-                if (t.gameObject == ancestor)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public static string PathOf(GameObject go)
@@ -77,39 +50,11 @@ namespace OneLinePlayer
         }
 
         /// <summary>
-        /// A point of t's parent space (t's local position space) in root canvas space.
+        /// A point of parent's local space in root canvas space, rounded to 0.1.
         /// </summary>
         public static Vector2 CanvasPosition(Transform parent, Vector2 local)
         {
-            if (parent == null)
-            {
-                return local;
-            }
-            var root = RootOf(parent);
-            return root.InverseTransformPoint(parent.TransformPoint(local));
-        }
-
-        /// <summary>
-        /// Where the transform's pivot is, in root canvas space.
-        /// </summary>
-        public static Vector2 CanvasPosition(Transform t)
-        {
-            return CanvasPosition(t.parent, t.localPosition);
-        }
-
-        public static Vector2 CanvasCentre(Transform t)
-        {
-            var rect = t as RectTransform;
-            if (rect == null)
-            {
-                return CanvasPosition(t);
-            }
-            var root = RootOf(t);
-            return root.InverseTransformPoint(t.TransformPoint(rect.rect.center));
-        }
-
-        public static Vector2 Round(Vector2 p)
-        {
+            Vector2 p = RootOf(parent).InverseTransformPoint(parent.TransformPoint(local));
             return new Vector2((float)Math.Round(p.x, 1), (float)Math.Round(p.y, 1));
         }
 
@@ -121,30 +66,15 @@ namespace OneLinePlayer
             GameObject top = null;
             foreach (var go in DrawOrder(root))
             {
-                if (IsHit(go, point))
+                var graphic = go.GetComponent<Graphic>();
+                var rect = go.transform as RectTransform;
+                if (graphic != null && graphic.enabled && graphic.raycastTarget && rect != null && rect.lossyScale.x != 0 && rect.lossyScale.y != 0
+                    && rect.rect.Contains(rect.InverseTransformPoint(root.transform.TransformPoint(point))))
                 {
                     top = go;
                 }
             }
             return top;
-        }
-
-        private static bool IsHit(GameObject go, Vector2 point)
-        {
-            var graphic = go.GetComponent<Graphic>();
-            var rect = go.transform as RectTransform;
-            if (graphic == null || !graphic.enabled || !graphic.raycastTarget || rect == null)
-            {
-                return false;
-            }
-            var scale = rect.lossyScale;
-            if (scale.x == 0 || scale.y == 0)
-            {
-                return false;
-            }
-            var root = RootOf(rect);
-            Vector2 local = rect.InverseTransformPoint(root.TransformPoint(point));
-            return rect.rect.Contains(local);
         }
     }
 }

@@ -7,62 +7,57 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 
 namespace OneLinePlayer
 {
     public sealed class WebStandIn
     {
-        public static readonly string RecommendPath = "/1line/recommend-app-v2.json";
-
         private readonly HttpListener listener = new HttpListener();
 
-        public string BaseUrl { get; private set; }
+        public readonly string BaseUrl;
 
-        public void Start()
+        public WebStandIn()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            BaseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-
-            BaseUrl = "http://127.0.0.1:" + port;
             listener.Prefixes.Add(BaseUrl + "/");
             listener.Start();
-            var thread = new Thread(Serve) { IsBackground = true, Name = "WebStandIn" };
-            thread.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
         }
 
         private void Serve()
         {
-            while (listener.IsListening)
+            try
             {
-                HttpListenerContext context;
-                try
+                while (true)
                 {
-                    context = listener.GetContext();
+                    var context = listener.GetContext();
+                    ThreadPool.QueueUserWorkItem(_ => Answer(context));
                 }
-                catch (Exception)
-                {
-                    return;
-                }
-                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+            }
+            catch (Exception)
+            {
+                // The listener closes as the process ends.
             }
         }
 
+        /// <summary>
+        /// A client that went away must not bring the process down.
+        /// </summary>
         private static void Answer(HttpListenerContext context)
         {
             try
             {
                 var response = context.Response;
-                byte[] body = new byte[0];
-                if (context.Request.Url.AbsolutePath == RecommendPath)
+                var body = new byte[0];
+                if (context.Request.Url.AbsolutePath == "/1line/recommend-app-v2.json")
                 {
                     body = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "recommend-app-v2.json"));
                     response.ContentType = "application/json; charset=utf-8";
                 }
-                response.StatusCode = 200;
                 response.Headers[HttpResponseHeader.Date] = DateTime.UtcNow.ToString("r");
                 response.ContentLength64 = body.Length;
                 response.OutputStream.Write(body, 0, body.Length);

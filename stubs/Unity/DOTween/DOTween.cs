@@ -1,8 +1,5 @@
 /*
- * Stands in for DOTween's entry points (DG.Tweening.DOTween, LogBehaviour, Ease, TweenCallback):
- * Init takes the settings and needs to do nothing, as every tween already plays on the simulated
- * time of UnityEngine.PlayerLoop and stops when its target is destroyed; Kill kills tweens by id;
- * Sequence makes an empty sequence that plays at once.
+ * Stands in for DOTween's entry points (DOTween, LogBehaviour, Ease, TweenCallback).
  */
 namespace DG.Tweening
 {
@@ -10,15 +7,10 @@ namespace DG.Tweening
 
     public enum LogBehaviour
     {
-        Default,
-        Verbose,
         ErrorsOnly,
     }
 
-    /// <summary>
-    /// The curves the game calls, plus OutQuad (what a tween uses until SetEase) and Linear (what a
-    /// sequence and a punch use).
-    /// </summary>
+    // OutQuad is the default; Linear is for sequences and punches.
     public enum Ease
     {
         Linear,
@@ -34,9 +26,7 @@ namespace DG.Tweening
         {
         }
 
-        /// <summary>
-        /// Kills the tweens given this id with SetId; returns how many.
-        /// </summary>
+        // Returns how many were killed.
         public static int Kill(object id, bool complete = false)
         {
             return TweenManager.Kill(id, complete);

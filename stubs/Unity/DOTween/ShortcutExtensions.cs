@@ -18,9 +18,7 @@ namespace DG.Tweening
                 f => target.volume = from + (endValue - from) * f));
         }
 
-        /// <summary>
-        /// Tweens the alpha of the graphic's colour (Image, Text).
-        /// </summary>
+        // Tweens the alpha of the graphic's colour (Image, Text).
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             float from = 0f;
@@ -58,11 +56,7 @@ namespace DG.Tweening
                 }));
         }
 
-        /// <summary>
-        /// Swings the scale out by punch and back, vibrato half-swings over the duration; the swings
-        /// die away to nothing, those to the far side scaled by elasticity (0 to 1), so the tween
-        /// ends on the start scale.
-        /// </summary>
+        // vibrato half-swings dying away, far side scaled by elasticity; ends on the start scale.
         public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
         {
             Vector3 from = default(Vector3);

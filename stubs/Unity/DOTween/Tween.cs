@@ -1,9 +1,7 @@
 /*
- * Stands in for DOTween's Tween, Tweener and Sequence. A tween starts playing when it is made: its
- * clock is the simulated UnityEngine.Time.time, ticked once a frame from UnityEngine.PlayerLoop.Update.
- * A tweener takes its start value when its delay has passed and then eases towards its end value;
- * a sequence plays the tweens put into it on its own timeline. A tween whose target is destroyed
- * (or a sequence holding one) stops without callbacks; PlayerLoop.Resetting drops every tween.
+ * Stands in for DOTween's Tween, Tweener and Sequence, playing on simulated Time.time ticked
+ * from PlayerLoop.Update. A tween whose target is destroyed stops without callbacks;
+ * PlayerLoop.Resetting drops every tween.
  */
 using System;
 using System.Collections.Generic;
@@ -13,9 +11,7 @@ namespace DG.Tweening
 {
     public abstract class Tween
     {
-        /// <summary>
-        /// Slack for float time: a tween counts as complete this close to its end.
-        /// </summary>
+        // Slack for float time: a tween counts as complete this close to its end.
         const double Epsilon = 1e-4;
 
         internal float duration;
@@ -31,9 +27,6 @@ namespace DG.Tweening
         bool atEnd;
         readonly float createdTime = Time.time;
 
-        /// <summary>
-        /// Every loop together, delay left out; infinite for SetLoops(-1).
-        /// </summary>
         internal double FullDuration
         {
             get { return loops < 0 ? double.PositiveInfinity : (double)duration * loops; }
@@ -41,17 +34,11 @@ namespace DG.Tweening
 
         protected abstract void Startup();
 
-        /// <summary>
-        /// Sets the target to its state at position seconds into one loop.
-        /// </summary>
         protected abstract void Apply(float position);
 
         internal abstract bool TargetDestroyed();
 
-        /// <summary>
-        /// Puts the tween at time seconds into its loops; the first call takes the start values, and
-        /// reaching the end calls OnComplete once (again after a restart has left the end).
-        /// </summary>
+        // The first call takes the start values; reaching the end calls OnComplete once.
         internal void Goto(double time)
         {
             if (!started)
@@ -78,9 +65,6 @@ namespace DG.Tweening
             Apply((float)(time % duration));
         }
 
-        /// <summary>
-        /// One frame for a tween that plays on its own; ends it once it is complete.
-        /// </summary>
         internal void Tick()
         {
             if (killed)
@@ -128,9 +112,6 @@ namespace DG.Tweening
         readonly Action startup;
         readonly Action<float> apply;
 
-        /// <summary>
-        /// startup reads the start value; apply sets the target at an eased share of the way.
-        /// </summary>
         internal Tweener(UnityEngine.Object target, float duration, Action startup, Action<float> apply)
         {
             this.target = target;
@@ -165,9 +146,6 @@ namespace DG.Tweening
         {
         }
 
-        /// <summary>
-        /// Moves tween into this sequence, starting at time at (plus its own delay).
-        /// </summary>
         internal void Insert(float at, Tween tween)
         {
             tween.inSequence = true;
@@ -232,9 +210,6 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>
-    /// The tweens that play on their own, ticked from PlayerLoop.Update.
-    /// </summary>
     internal static class TweenManager
     {
         static readonly List<Tween> tweens = new List<Tween>();
@@ -252,9 +227,7 @@ namespace DG.Tweening
             return tween;
         }
 
-        /// <summary>
-        /// Kills every playing tween with this id; returns how many.
-        /// </summary>
+        // Kills every playing tween with this id; returns how many.
         internal static int Kill(object id, bool complete)
         {
             int count = 0;

@@ -12,27 +12,19 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>
-        /// Seconds before the tween starts; its start value is taken when they have passed.
-        /// </summary>
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
             t.delay = delay;
             return t;
         }
 
-        /// <summary>
-        /// -1 repeats for ever; each loop starts again from the start values.
-        /// </summary>
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
             t.loops = loops;
             return t;
         }
 
-        /// <summary>
-        /// The id DOTween.Kill finds the tween by.
-        /// </summary>
+        // The id DOTween.Kill finds the tween by.
         public static T SetId<T>(this T t, object id) where T : Tween
         {
             t.id = id;
@@ -45,18 +37,13 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>
-        /// Adds t at the current end of the sequence.
-        /// </summary>
+        // Adds t at the current end of the sequence.
         public static Sequence Append(this Sequence s, Tween t)
         {
             s.Insert(s.duration, t);
             return s;
         }
 
-        /// <summary>
-        /// Adds t at the start time of the tween appended or joined last.
-        /// </summary>
         public static Sequence Join(this Sequence s, Tween t)
         {
             s.Insert(s.LastStart, t);

@@ -1,9 +1,6 @@
 /*
- * Stands in for UnityEngine.Application (an Android player: language from UNITY_SYSTEM_LANGUAGE,
- * reachability settable by the stand-in-only SetInternetReachable, OpenURL printed) and
- * UnityEngine.Input (the mouse, set by the player through the stand-in-only Input.SetMouse;
- * positions are in root canvas space, origin at its centre), and UnityEngine.Screen (the size of
- * that space, 720x1280).
+ * Stands in for Application (language and reachability from settings, OpenURL printed) and
+ * Input (the mouse, set by the player with Input.SetMouse, in root canvas space).
  */
 using System;
 
@@ -11,17 +8,13 @@ namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
-        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-        ChineseTraditional, Unknown
+        English,
+        Japanese
     }
 
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -44,7 +37,7 @@ namespace UnityEngine
             get { return reachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
         }
 
-        /// <summary>Stand-in only: turns the device's network on or off.</summary>
+        // Stand-in only: turns the device's network on or off.
         public static void SetInternetReachable(bool value)
         {
             reachable = value;
@@ -61,25 +54,12 @@ namespace UnityEngine
         }
     }
 
-    public static class Screen
-    {
-        public static int width
-        {
-            get { return 720; }
-        }
-
-        public static int height
-        {
-            get { return 1280; }
-        }
-    }
-
     public static class Input
     {
         private static Vector2 position;
-        private static bool pressed, wasPressed, down, up;
+        private static bool pressed, wasPressed;
 
-        /// <summary>Stand-in only: moves the pointer; the pressed state counts from the next frame on.</summary>
+        // Stand-in only: moves the pointer; the pressed state counts from the next frame on.
         public static void SetMouse(Vector2 mousePosition, bool isPressed)
         {
             position = mousePosition;
@@ -88,8 +68,6 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            down = pressed && !wasPressed;
-            up = !pressed && wasPressed;
             wasPressed = pressed;
         }
 
@@ -101,16 +79,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button)
         {
             return button == 0 && wasPressed;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && down;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && up;
         }
     }
 }

@@ -1,7 +1,6 @@
 /*
- * Stands in for Unity's asset types: ScriptableObject (CreateInstance and Instantiate run Awake and
- * OnEnable), TextAsset, Resources.Load (a TextAsset from Resources/<name>.json, .txt or .bytes
- * beside the running assembly), Sprite, and AudioClip (its length, from AudioClip.Create).
+ * Stands in for ScriptableObject, TextAsset, Resources.Load (Resources/<name>.json), Sprite and
+ * AudioClip.
  */
 using System;
 using System.IO;
@@ -13,12 +12,7 @@ namespace UnityEngine
     {
         public static T CreateInstance<T>() where T : ScriptableObject
         {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            var instance = (T)Activator.CreateInstance(typeof(T), true);
             instance.Awaken();
             return instance;
         }
@@ -56,10 +50,6 @@ namespace UnityEngine
     {
         private readonly string content;
 
-        public TextAsset() : this(string.Empty)
-        {
-        }
-
         public TextAsset(string text)
         {
             content = text;
@@ -69,32 +59,14 @@ namespace UnityEngine
         {
             get { return content; }
         }
-
-        public override string ToString()
-        {
-            return content;
-        }
     }
 
     public static class Resources
     {
-        public static Object Load(string path)
-        {
-            var directory = Path.Combine(AppContext.BaseDirectory, "Resources");
-            foreach (var extension in new[] { ".json", ".txt", ".bytes" })
-            {
-                var file = Path.Combine(directory, path + extension);
-                if (File.Exists(file))
-                {
-                    return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-                }
-            }
-            return null;
-        }
-
         public static T Load<T>(string path) where T : Object
         {
-            return Load(path) as T;
+            var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } as T : null;
         }
     }
 
@@ -111,7 +83,7 @@ namespace UnityEngine
             get { return clipLength; }
         }
 
-        /// <summary>A clip of lengthSamples / frequency seconds (no sound data is kept).</summary>
+        // A clip of lengthSamples / frequency seconds (no sound data is kept).
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             return new AudioClip { name = name, clipLength = (float)lengthSamples / frequency };

@@ -1,10 +1,7 @@
 /*
- * Stands in for Unity's object cloning (the engine side of Object.Instantiate) and its
- * serialization rules: new instances through the parameterless constructor (field initializers
- * run), serialized fields (public or [SerializeField], not [NonSerialized], static or readonly)
- * copied deeply; references to objects inside the cloned hierarchy point at the clones, outside
- * ones are kept; UnityEvents keep their persistent listeners only. Awake/OnEnable run once the
- * whole clone is built and parented.
+ * Stands in for Unity's cloning (Object.Instantiate) and serialization rules: new instances,
+ * serialized fields copied deeply, references into the clone re-pointed, UnityEvents keep
+ * persistent listeners only; Awake/OnEnable once the clone is built.
  */
 using System;
 using System.Collections;
@@ -230,7 +227,6 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>What Unity's serializer puts where a serialized field is null.</summary>
         private static object NewSerialized(Type type, int depth)
         {
             if (type.IsArray)
@@ -262,7 +258,7 @@ namespace UnityEngine
                 : RuntimeHelpers.GetUninitializedObject(type);
         }
 
-        /// <summary>Replaces null serialized lists, arrays, strings and plain classes, as Unity's serializer does.</summary>
+        // Fills null serialized fields, as Unity's serializer does.
         internal static void FillNulls(object obj, int depth)
         {
             if (obj == null || depth > MaxDepth)

@@ -1,8 +1,6 @@
 /*
- * Stands in for UnityEngine.Component, Behaviour and MonoBehaviour. MonoBehaviour messages
- * (Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy,
- * OnApplicationPause) are found by reflection, private ones too, and called as Unity does;
- * coroutines run on the PlayerLoop.
+ * Stands in for Component, Behaviour and MonoBehaviour; messages are found by reflection,
+ * private ones too.
  */
 using System;
 using System.Collections;
@@ -39,19 +37,9 @@ namespace UnityEngine
             return gameObjectRef.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObjectRef.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObjectRef.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return gameObjectRef.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -62,29 +50,15 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] private bool m_Enabled = true;
-
+        // Nothing disables a behaviour here.
         public bool enabled
         {
-            get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value)
-                {
-                    return;
-                }
-                m_Enabled = value;
-                EnabledChanged();
-            }
+            get { return true; }
         }
 
         public bool isActiveAndEnabled
         {
-            get { return m_Enabled && IsAlive(this) && gameObjectRef != null && gameObjectRef.activeInHierarchy; }
-        }
-
-        internal virtual void EnabledChanged()
-        {
+            get { return IsAlive(this) && gameObjectRef != null && gameObjectRef.activeInHierarchy; }
         }
     }
 
@@ -139,7 +113,7 @@ namespace UnityEngine
             return FindMessage(GetType(), name) != null;
         }
 
-        /// <summary>Calls a message; an exception is logged, as Unity does, and the loop goes on.</summary>
+        // An exception is logged, as Unity does.
         internal object SendMessageInternal(string name, params object[] args)
         {
             var method = FindMessage(GetType(), name);
@@ -158,7 +132,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Its GameObject became active in the hierarchy (or it was added to an active one).</summary>
         internal void Activate()
         {
             if (!awoken)
@@ -170,18 +143,18 @@ namespace UnityEngine
                     return;
                 }
             }
-            if (enabled && !onEnableCalled)
+            if (!onEnableCalled)
             {
                 onEnableCalled = true;
                 SendMessageInternal("OnEnable");
             }
-            if (enabled && !started)
+            if (!started)
             {
                 PlayerLoop.pendingStart.Add(this);
             }
         }
 
-        /// <summary>Its GameObject stopped being active in the hierarchy.</summary>
+        // Its GameObject stopped being active in the hierarchy.
         internal void Deactivate()
         {
             if (onEnableCalled)
@@ -190,23 +163,6 @@ namespace UnityEngine
                 SendMessageInternal("OnDisable");
             }
             StopAllCoroutines();
-        }
-
-        internal override void EnabledChanged()
-        {
-            if (gameObjectRef == null || !gameObjectRef.activeInHierarchy || !awoken)
-            {
-                return;
-            }
-            if (enabled)
-            {
-                Activate();
-            }
-            else if (onEnableCalled)
-            {
-                onEnableCalled = false;
-                SendMessageInternal("OnDisable");
-            }
         }
 
         internal void RunStart()
@@ -221,34 +177,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return PlayerLoop.StartCoroutine(this, routine, null);
+            return PlayerLoop.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo method = null;
-            for (var t = GetType(); t != null && method == null; t = t.BaseType)
-            {
-                method = t.GetMethod(methodName,
-                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                    null, Type.EmptyTypes, null);
-            }
-            if (method == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return PlayerLoop.StartCoroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
-        }
-
+        // Stops only coroutines started by that name; nothing here starts one by name.
         public void StopCoroutine(string methodName)
         {
-            PlayerLoop.StopCoroutines(c => c.owner == this && c.methodName == methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            PlayerLoop.StopCoroutines(c => c.owner == this && c.routine == routine);
         }
 
         public void StopCoroutine(Coroutine routine)

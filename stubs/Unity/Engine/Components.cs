@@ -1,8 +1,6 @@
 /*
- * Stands in for Unity's built-in components the scripts use: AudioSource (playing until its clip's
- * length has passed in simulated time, unless looping), SpriteRenderer, Rigidbody2D (its velocity
- * moves its transform each fixed step), Camera (main: the first enabled camera tagged
- * MainCamera), Canvas and CanvasRenderer (its alpha).
+ * Stands in for AudioSource (playing until its clip's length passes), SpriteRenderer,
+ * Rigidbody2D (moved by its velocity), Camera, Canvas and CanvasRenderer.
  */
 using System;
 
@@ -39,7 +37,7 @@ namespace UnityEngine
             get
             {
                 return playing && m_Clip != null && isActiveAndEnabled &&
-                       (m_Loop || Time.unscaledTimeD - startedAt < m_Clip.length);
+                       (m_Loop || Time.timeD - startedAt < m_Clip.length);
             }
         }
 
@@ -50,7 +48,7 @@ namespace UnityEngine
                 return;
             }
             playing = true;
-            startedAt = Time.unscaledTimeD;
+            startedAt = Time.timeD;
         }
 
         public void Stop()
@@ -61,14 +59,7 @@ namespace UnityEngine
 
     public sealed class SpriteRenderer : Component
     {
-        [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Color m_Color = Color.white;
-
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
 
         public Color color
         {
@@ -122,7 +113,6 @@ namespace UnityEngine
 
         public Camera worldCamera
         {
-            get { return m_Camera; }
             set { m_Camera = value; }
         }
     }

@@ -1,8 +1,6 @@
 /*
- * Stands in for Unity's coroutine types: YieldInstruction, Coroutine, WaitForSeconds,
- * AsyncOperation. A coroutine runs at once up to its first yield, then resumes on the player loop
- * after Update: yield null waits one frame, WaitForSeconds simulated (scaled) time, a Coroutine its
- * end, an AsyncOperation until isDone; a yielded IEnumerator runs nested.
+ * Stands in for Coroutine, WaitForSeconds and AsyncOperation: yield null waits a frame,
+ * WaitForSeconds simulated time, a Coroutine its end, an AsyncOperation isDone; IEnumerators nest.
  */
 using System;
 using System.Collections;
@@ -10,11 +8,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -24,16 +18,14 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
-        internal readonly string methodName;
         internal bool done;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         private int resumeFrame;
@@ -42,11 +34,9 @@ namespace UnityEngine
         private AsyncOperation waitOperation;
         private readonly List<Coroutine> waiters = new List<Coroutine>();
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
-            this.methodName = methodName;
             stack.Push(routine);
         }
 
@@ -57,7 +47,6 @@ namespace UnityEngine
                    (waitOperation == null || waitOperation.isDone);
         }
 
-        /// <summary>Runs the routine up to its next yield and records what it waits for.</summary>
         internal void Step()
         {
             waitCoroutine = null;

@@ -1,7 +1,7 @@
 /*
- * Stands in for UnityEngine.Debug and its logger (LogType, ILogHandler, ILogger, Logger): every
- * message goes to StandInLog, channel "log", "warning", "error" or "exception". A release build:
- * isDebugBuild is false.
+ * Stands in for UnityEngine.Debug and its logger (LogType, ILogger, Logger): every message goes to
+ * StandInLog, channel "log", "warning", "error" or "exception". A release build: isDebugBuild is
+ * false.
  */
 using System;
 
@@ -10,86 +10,31 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
     }
 
-    public interface ILogHandler
-    {
-        void LogFormat(LogType logType, Object context, string format, params object[] args);
-
-        void LogException(Exception exception, Object context);
-    }
-
-    public interface ILogger : ILogHandler
+    public interface ILogger
     {
         void Log(LogType logType, object message);
     }
 
     public class Logger : ILogger
     {
-        public Logger(ILogHandler logHandler)
-        {
-            this.logHandler = logHandler;
-            logEnabled = true;
-            filterLogType = LogType.Log;
-        }
-
-        public ILogHandler logHandler { get; set; }
-
-        public bool logEnabled { get; set; }
-
-        public LogType filterLogType { get; set; }
-
-        public bool IsLogTypeAllowed(LogType logType)
-        {
-            return logEnabled && (logType == LogType.Exception || logType <= filterLogType);
-        }
-
         public void Log(LogType logType, object message)
         {
-            if (IsLogTypeAllowed(logType))
-            {
-                logHandler.LogFormat(logType, null, "{0}", message);
-            }
-        }
-
-        public void LogFormat(LogType logType, Object context, string format, params object[] args)
-        {
-            if (IsLogTypeAllowed(logType))
-            {
-                logHandler.LogFormat(logType, context, format, args);
-            }
-        }
-
-        public void LogException(Exception exception, Object context)
-        {
-            if (logEnabled)
-            {
-                logHandler.LogException(exception, context);
-            }
+            Debug.Write(logType, "{0}", new[] { message });
         }
     }
 
     public static class Debug
     {
-        private sealed class StandInLogHandler : ILogHandler
+        internal static void Write(LogType logType, string format, object[] args)
         {
-            public void LogFormat(LogType logType, Object context, string format, params object[] args)
-            {
-                var channel = logType == LogType.Log ? "log" : logType == LogType.Warning ? "warning" : "error";
-                StandInLog.Write(channel, args == null || args.Length == 0 ? format : string.Format(format, args));
-            }
-
-            public void LogException(Exception exception, Object context)
-            {
-                StandInLog.Write("exception", exception.ToString());
-            }
+            var channel = logType == LogType.Log ? "log" : logType == LogType.Warning ? "warning" : "error";
+            StandInLog.Write(channel, args == null || args.Length == 0 ? format : string.Format(format, args));
         }
-
-        public static ILogger unityLogger { get; } = new Logger(new StandInLogHandler());
 
         public static bool isDebugBuild
         {
@@ -98,37 +43,37 @@ namespace UnityEngine
 
         public static void Log(object message)
         {
-            unityLogger.Log(LogType.Log, message);
+            Write(LogType.Log, "{0}", new[] { message });
         }
 
         public static void LogFormat(string format, params object[] args)
         {
-            unityLogger.LogFormat(LogType.Log, null, format, args);
+            Write(LogType.Log, format, args);
         }
 
         public static void LogWarning(object message)
         {
-            unityLogger.Log(LogType.Warning, message);
+            Write(LogType.Warning, "{0}", new[] { message });
         }
 
         public static void LogWarningFormat(string format, params object[] args)
         {
-            unityLogger.LogFormat(LogType.Warning, null, format, args);
+            Write(LogType.Warning, format, args);
         }
 
         public static void LogError(object message)
         {
-            unityLogger.Log(LogType.Error, message);
+            Write(LogType.Error, "{0}", new[] { message });
         }
 
         public static void LogErrorFormat(string format, params object[] args)
         {
-            unityLogger.LogFormat(LogType.Error, null, format, args);
+            Write(LogType.Error, format, args);
         }
 
         public static void LogException(Exception exception)
         {
-            unityLogger.LogException(exception, null);
+            StandInLog.Write("exception", exception.ToString());
         }
     }
 }

@@ -1,9 +1,6 @@
 /*
- * Stands in for UnityEngine.GameObject: name, active state (activating runs Awake/OnEnable of the
- * scripts that become active, deactivating runs OnDisable and stops their coroutines), and its
- * components. Objects built inside PlayerLoop.BuildPrefabs() are prefab assets: outside the
- * scene, never active in the hierarchy, so their scripts get no messages until Instantiate clones
- * them into the scene.
+ * Stands in for UnityEngine.GameObject: name, active state and components. Objects built in
+ * PlayerLoop.BuildPrefabs() are prefab assets, never active in the hierarchy.
  */
 using System;
 using System.Collections.Generic;
@@ -18,16 +15,8 @@ namespace UnityEngine
         private bool active = true;
         internal bool isAsset;
 
-        /// <summary>Raised when the object is really destroyed (end of frame).</summary>
+        // Raised when the object is really destroyed (end of frame).
         internal event Action DestroyedInternal;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
-
-        public GameObject(string name) : this(name, new Type[0])
-        {
-        }
 
         public GameObject(string name, params Type[] components)
         {
@@ -42,7 +31,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Used by the cloner: no components, not registered yet.</summary>
+        // Used by the cloner: no components, not registered yet.
         internal GameObject(string name, string tag, bool active, Transform transform)
         {
             this.name = name;
@@ -63,11 +52,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return transformComponent; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -170,12 +154,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

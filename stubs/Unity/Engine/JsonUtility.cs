@@ -1,8 +1,6 @@
 /*
- * Stands in for UnityEngine.JsonUtility, with Newtonsoft.Json underneath and Unity's serializer
- * rules: public and [SerializeField] fields only (no properties, no [NonSerialized]), objects made
- * without running a constructor that takes arguments, absent lists come back empty, Vector2,
- * Vector3 and Color as {"x":..,"y":..} / {"r":..}.
+ * Stands in for JsonUtility: Newtonsoft.Json with Unity's rules (public and [SerializeField]
+ * fields; absent lists come back empty).
  */
 using System;
 using System.Collections.Generic;
@@ -54,35 +52,19 @@ namespace UnityEngine
             ContractResolver = new FieldResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             MissingMemberHandling = MissingMemberHandling.Ignore,
-            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
         };
 
         public static T FromJson<T>(string json)
         {
-            return (T)FromJson(json, typeof(T));
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            var result = JsonConvert.DeserializeObject(json, type, Settings) ?? Cloner.Create(type);
+            var result = JsonConvert.DeserializeObject(json, typeof(T), Settings) ?? Cloner.Create(typeof(T));
             Cloner.FillNulls(result, 0);
-            return result;
+            return (T)result;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             JsonConvert.PopulateObject(json, objectToOverwrite, Settings);
             Cloner.FillNulls(objectToOverwrite, 0);
-        }
-
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings);
         }
     }
 }

@@ -1,8 +1,6 @@
 /*
- * Stands in for UnityEngine.Object: the base of every engine object. Equality treats a destroyed
- * object as null, Instantiate clones as Unity does (see Cloner.cs), Destroy takes effect at the end
- * of the frame (PlayerLoop), FindObjectOfType searches active scene objects. Also the
- * SerializeField and RequireComponent attributes.
+ * Stands in for UnityEngine.Object (destroyed objects equal null, Destroy at the end of the
+ * frame), SerializeField and RequireComponent.
  */
 using System;
 using System.Collections.Generic;
@@ -71,29 +69,9 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, true);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, true);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
@@ -101,7 +79,7 @@ namespace UnityEngine
             return (T)Cloner.Instantiate(original, parent, worldPositionStays);
         }
 
-        /// <summary>Marks the object; it goes at the end of the current frame.</summary>
+        // Marks the object; it goes at the end of the current frame.
         public static void Destroy(Object obj)
         {
             if (IsAlive(obj))
@@ -110,7 +88,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Nothing unloads scenes here, so this only marks the call.</summary>
+        // Nothing unloads scenes here, so this only marks the call.
         public static void DontDestroyOnLoad(Object target)
         {
         }

@@ -1,9 +1,7 @@
 /*
- * Stand-in only (Unity runs this loop inside its player): the scene's objects and one frame of
- * the player loop on simulated time, plus Time. RunFrame: time advances 1/60 s, pending Start()s,
- * FixedUpdate every 0.02 s of simulated time (with 2D bodies moved by their velocity), Update,
- * coroutines, the Update event (DOTween, UniRx, SDK stand-ins), LateUpdate, then the Destroys of
- * the frame. Reset tears the scene down; BuildPrefabs marks new objects as prefab assets.
+ * Stand-in only: the scene's objects, one frame of the player loop on simulated time
+ * (Start, FixedUpdate every 0.02 s, Update, coroutines, the Update event, LateUpdate, Destroys),
+ * Reset, and Time.
  */
 using System;
 using System.Collections;
@@ -21,34 +19,15 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static int prefabScopes;
 
-        /// <summary>Subsystems tick here once per frame, after coroutines and before LateUpdate.</summary>
         public static event Action Update;
 
-        /// <summary>Raised by Reset after the scene is gone and Time is back at 0.</summary>
         public static event Action Resetting;
 
-        /// <summary>
-        /// Stand-in only. GameObjects created until the returned scope is disposed are prefab
-        /// assets: not in the scene, their scripts get no messages; Instantiate clones them into it.
-        /// </summary>
+        // Stand-in only: GameObjects made until the scope is disposed are prefab assets.
         public static IDisposable BuildPrefabs()
         {
             prefabScopes++;
-            return new Scope();
-        }
-
-        private sealed class Scope : IDisposable
-        {
-            private bool disposed;
-
-            public void Dispose()
-            {
-                if (!disposed)
-                {
-                    disposed = true;
-                    prefabScopes--;
-                }
-            }
+            return new UniRx.Disposable(() => prefabScopes--);
         }
 
         public static void RunFrame()
@@ -126,7 +105,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls OnApplicationPause(paused) on every active and enabled MonoBehaviour.</summary>
         public static void SendApplicationPause(bool paused)
         {
             foreach (var b in behaviours.ToArray())
@@ -179,7 +157,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Called after activeSelf or the parent changed: sends the activation messages.</summary>
         internal static void ActiveChanged(GameObject go, bool wasActiveInHierarchy)
         {
             var now = go.activeInHierarchy;
@@ -347,7 +324,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -359,7 +336,7 @@ namespace UnityEngine
                                "' is inactive!");
                 return null;
             }
-            var coroutine = new Coroutine(owner, routine, methodName);
+            var coroutine = new Coroutine(owner, routine);
             coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
@@ -391,16 +368,16 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double timeD, unscaledTimeD, fixedTimeD;
+        internal static double timeD, fixedTimeD;
         internal static bool inFixedStep;
-        private static float delta;
         private const float FrameSeconds = 1f / 60f;
 
         public static int frameCount { get; private set; }
 
-        public static float timeScale { get; set; } = 1f;
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime
+        {
+            get { return 0.02f; }
+        }
 
         public static float time
         {
@@ -409,38 +386,24 @@ namespace UnityEngine
 
         public static float deltaTime
         {
-            get { return inFixedStep ? fixedDeltaTime : delta; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)unscaledTimeD; }
-        }
-
-        public static float unscaledDeltaTime
-        {
-            get { return FrameSeconds; }
+            get { return inFixedStep ? fixedDeltaTime : FrameSeconds; }
         }
 
         public static float realtimeSinceStartup
         {
-            get { return (float)unscaledTimeD; }
+            get { return (float)timeD; }
         }
 
         internal static void BeginFrame()
         {
             frameCount++;
-            delta = FrameSeconds * timeScale;
-            timeD += delta;
-            unscaledTimeD += FrameSeconds;
+            timeD += FrameSeconds;
         }
 
         internal static void ResetClock()
         {
-            timeD = unscaledTimeD = fixedTimeD = 0;
-            delta = 0;
+            timeD = fixedTimeD = 0;
             frameCount = 0;
-            timeScale = 1f;
             inFixedStep = false;
         }
     }

@@ -1,7 +1,6 @@
 /*
- * Stands in for UnityEngine.PlayerPrefs: ints, floats and strings kept in the JSON file named by
- * UNITY_PREFS (default oneline-playerprefs.json in the temp folder), read on first use (again after
- * PlayerLoop.Reset) and written by Save.
+ * Stands in for PlayerPrefs: ints and strings in the JSON file UNITY_PREFS, read on first use
+ * (again after PlayerLoop.Reset), written by Save.
  */
 using System;
 using System.Collections.Generic;
@@ -37,7 +36,6 @@ namespace UnityEngine
                         {
                             var token = pair.Value;
                             values[pair.Key] = token.Type == JTokenType.Integer ? (object)token.Value<int>()
-                                : token.Type == JTokenType.Float ? (object)token.Value<float>()
                                 : token.Value<string>();
                         }
                     }
@@ -62,17 +60,6 @@ namespace UnityEngine
             Values[key] = value;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object value;
-            return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Values[key] = value;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             object value;
@@ -87,11 +74,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
         }
 
         public static void Save()

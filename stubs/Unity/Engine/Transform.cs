@@ -1,8 +1,6 @@
 /*
- * Stands in for UnityEngine.Transform and RectTransform, and RectTransformUtility. Local position,
- * rotation and scale; the world transform applies the parents' scale, rotation and position. A
- * RectTransform's anchoredPosition is its local position (anchors are not modelled), and rect is
- * sizeDelta centred on the pivot. Screen space is the root canvas' space, origin at its centre.
+ * Stands in for Transform, RectTransform (anchoredPosition = local position, rect = sizeDelta
+ * centred) and RectTransformUtility (screen space = root canvas space, origin at its centre).
  */
 using System;
 using System.Collections;
@@ -22,7 +20,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public int childCount
@@ -80,7 +77,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Puts another transform in this one's place (Transform turned RectTransform).</summary>
+        // Transform turned RectTransform.
         internal void ReplaceWith(Transform other)
         {
             other.m_LocalPosition = m_LocalPosition;
@@ -100,45 +97,13 @@ namespace UnityEngine
             parentTransform = null;
         }
 
-        public int GetSiblingIndex()
-        {
-            return ReferenceEquals(parentTransform, null) ? 0 : parentTransform.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (ReferenceEquals(parentTransform, null))
-            {
-                return;
-            }
-            var list = parentTransform.children;
-            list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-
         public void SetAsLastSibling()
         {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        /// <summary>Finds a descendant by a path of child names ("a/b"), inactive ones too.</summary>
-        public Transform Find(string path)
-        {
-            var current = this;
-            foreach (var part in path.Split('/'))
+            if (!ReferenceEquals(parentTransform, null))
             {
-                current = current.children.Find(c => c.name == part);
-                if (ReferenceEquals(current, null))
-                {
-                    return null;
-                }
+                parentTransform.children.Remove(this);
+                parentTransform.children.Add(this);
             }
-            return current;
         }
 
         public Vector3 localPosition
@@ -157,18 +122,6 @@ namespace UnityEngine
         {
             get { return m_LocalScale; }
             set { m_LocalScale = value; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position
@@ -210,7 +163,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         [SerializeField] private Vector2 m_SizeDelta = new Vector2(100f, 100f);
-        [SerializeField] private Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -224,24 +176,15 @@ namespace UnityEngine
             set { m_SizeDelta = value; }
         }
 
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-            set { m_Pivot = value; }
-        }
-
         public Rect rect
         {
-            get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); }
+            get { return new Rect(-m_SizeDelta.x / 2f, -m_SizeDelta.y / 2f, m_SizeDelta.x, m_SizeDelta.y); }
         }
     }
 
     public static class RectTransformUtility
     {
-        /// <summary>
-        /// The screen point (root canvas space, origin at its centre) in the rect's local space; the
-        /// camera is not used. Always succeeds.
-        /// </summary>
+        // Screen space is root canvas space; the camera is not used.
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam,
             out Vector2 localPoint)
         {

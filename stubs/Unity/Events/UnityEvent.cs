@@ -1,8 +1,6 @@
 /*
- * Stands in for UnityEngine.Events: UnityAction, UnityEventBase, UnityEvent and UnityEvent<T0>.
- * Persistent listeners (what the inspector wires; added here through the stand-in-only
- * AddPersistentListener) call a method by name on their target and are copied by Instantiate,
- * re-targeted into the clone; runtime listeners (AddListener) are not copied.
+ * Stands in for UnityEngine.Events. Persistent listeners (stand-in-only AddPersistentListener)
+ * are copied by Instantiate, re-targeted into the clone; AddListener ones are not.
  */
 using System;
 using System.Collections.Generic;
@@ -11,8 +9,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -25,10 +21,7 @@ namespace UnityEngine.Events
 
         private List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
-        /// <summary>
-        /// Stand-in only: wires the event to target.methodName as the inspector does. The method
-        /// takes no argument, or the event's argument.
-        /// </summary>
+        // Stand-in only: wires target.methodName() as the inspector does.
         public void AddPersistentListener(Object target, string methodName)
         {
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
@@ -49,7 +42,7 @@ namespace UnityEngine.Events
             return copy;
         }
 
-        protected void InvokePersistent(object[] args)
+        protected void InvokePersistent()
         {
             foreach (var call in persistentCalls.ToArray())
             {
@@ -60,11 +53,9 @@ namespace UnityEngine.Events
                 MethodInfo method = null;
                 for (var t = call.target.GetType(); t != null && method == null; t = t.BaseType)
                 {
-                    method = Array.Find(
-                        t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
-                                     BindingFlags.DeclaredOnly),
-                        m => m.Name == call.methodName && (m.GetParameters().Length == 0 ||
-                                                           m.GetParameters().Length == args.Length));
+                    method = t.GetMethod(call.methodName,
+                        BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
+                        null, Type.EmptyTypes, null);
                 }
                 if (method == null)
                 {
@@ -73,7 +64,7 @@ namespace UnityEngine.Events
                 }
                 try
                 {
-                    method.Invoke(call.target, method.GetParameters().Length == 0 ? null : args);
+                    method.Invoke(call.target, null);
                 }
                 catch (TargetInvocationException e)
                 {
@@ -98,47 +89,12 @@ namespace UnityEngine.Events
             calls.Remove(call);
         }
 
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
-        }
-
         public void Invoke()
         {
-            InvokePersistent(new object[0]);
+            InvokePersistent();
             foreach (var call in calls.ToArray())
             {
                 call();
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call)
-        {
-            calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
-        }
-
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(new object[] { arg0 });
-            foreach (var call in calls.ToArray())
-            {
-                call(arg0);
             }
         }
     }

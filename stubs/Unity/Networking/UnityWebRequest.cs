@@ -1,8 +1,6 @@
 /*
- * Stands in for UnityEngine.Networking.UnityWebRequest: real HTTP GETs through HttpClient on a
- * background task. When UNITY_WEB_BASE is set, the URL's scheme and host are replaced by it (path
- * and query kept). Completion is taken up on the player loop at the start of the next frame (which
- * waits for the response, up to a time limit); with the device offline the request fails at once.
+ * Stands in for UnityWebRequest: real HTTP GETs, sent to UNITY_WEB_BASE (path and query kept)
+ * when set, taken up at the start of the next frame; offline, a request fails at once.
  */
 using System;
 using System.Collections.Generic;
@@ -17,85 +15,48 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
-
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         private static readonly HttpClient client = new HttpClient();
         private static readonly TimeSpan ResponseWait = TimeSpan.FromSeconds(10);
         internal static readonly List<UnityWebRequest> pending = new List<UnityWebRequest>();
 
+        private readonly string url;
         private Task<HttpResponseMessage> task;
-        private UnityWebRequestAsyncOperation operation;
+        private AsyncOperation operation;
         private Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
-        public UnityWebRequest(string url, string method)
+        private UnityWebRequest(string url)
         {
             this.url = url;
-            this.method = method;
             downloadHandler = new DownloadHandler();
         }
 
-        public string url { get; set; }
-
-        public string method { get; set; }
-
-        public DownloadHandler downloadHandler { get; set; }
+        public DownloadHandler downloadHandler { get; private set; }
 
         public long responseCode { get; private set; }
 
-        public string error { get; private set; }
-
-        public bool isDone { get; private set; }
-
-        /// <summary>A system error (no connection, no answer); HTTP error statuses are not.</summary>
+        // A system error (no connection, no answer); HTTP error statuses are not.
         public bool isError { get; private set; }
-
-        public bool isNetworkError
-        {
-            get { return isError; }
-        }
-
-        public bool isHttpError
-        {
-            get { return responseCode >= 400; }
-        }
 
         public static UnityWebRequest Get(string uri)
         {
-            return new UnityWebRequest(uri, "GET");
+            return new UnityWebRequest(uri);
         }
 
         public AsyncOperation Send()
         {
-            return SendWebRequest();
-        }
-
-        public UnityWebRequestAsyncOperation SendWebRequest()
-        {
-            operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            operation = new AsyncOperation();
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                Fail("Cannot resolve destination host");
+                Fail();
                 return operation;
             }
-            var request = new HttpRequestMessage(new HttpMethod(method), TargetUrl(url));
-            task = client.SendAsync(request);
+            var webBase = Environment.GetEnvironmentVariable("UNITY_WEB_BASE");
+            var target = string.IsNullOrEmpty(webBase) ? url : webBase.TrimEnd('/') + new Uri(url).PathAndQuery;
+            task = client.SendAsync(new HttpRequestMessage(HttpMethod.Get, target));
             pending.Add(this);
             return operation;
-        }
-
-        private static string TargetUrl(string url)
-        {
-            var webBase = Environment.GetEnvironmentVariable("UNITY_WEB_BASE");
-            if (string.IsNullOrEmpty(webBase))
-            {
-                return url;
-            }
-            return webBase.TrimEnd('/') + new Uri(url).PathAndQuery;
         }
 
         public string GetResponseHeader(string name)
@@ -104,12 +65,6 @@ namespace UnityEngine.Networking
             return headers.TryGetValue(name, out value) ? value : null;
         }
 
-        public void Dispose()
-        {
-            pending.Remove(this);
-        }
-
-        /// <summary>Takes up finished requests; called at the start of each frame.</summary>
         internal static void PollAll()
         {
             foreach (var request in pending.ToArray())
@@ -133,22 +88,17 @@ namespace UnityEngine.Networking
                     headers[header.Key] = string.Join(", ", header.Value);
                 }
                 downloadHandler.text = response.Content.ReadAsStringAsync().Result;
-                if (responseCode >= 400)
-                {
-                    error = "HTTP/1.1 " + responseCode;
-                }
                 Complete();
             }
-            catch (AggregateException e)
+            catch (AggregateException)
             {
-                Fail(e.InnerException != null ? e.InnerException.Message : e.Message);
+                Fail();
             }
         }
 
-        private void Fail(string message)
+        private void Fail()
         {
             isError = true;
-            error = message;
             responseCode = 0;
             Complete();
         }
@@ -156,7 +106,6 @@ namespace UnityEngine.Networking
         private void Complete()
         {
             pending.Remove(this);
-            isDone = true;
             operation.isDone = true;
         }
     }

@@ -1,16 +1,11 @@
 /*
- * Stands in for the ad SDK that the game's AdSwitcher drives: the config loader, interstitial and
- * rewarded-video units, banner and rectangle views, and their size, alignment and margin types.
- * Nothing is shown and no config is fetched: each call prints what it would do. A banner or
- * rectangle load is reported at once as received; an interstitial or video closes on the next
- * frame as watched through, calling the closed handler set at that time.
+ * Stands in for the ad SDK behind AdSwitcher. Nothing is shown: each call prints. A banner load
+ * is received at once; an interstitial or video closes on the next frame as watched through.
  */
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The settings of one ad unit, handed back to its handlers.
-/// </summary>
+// The settings of one ad unit, handed back to its handlers.
 public class AdConfig
 {
     internal AdConfig()
@@ -61,9 +56,7 @@ public struct BannerAdMargin
     }
 }
 
-/// <summary>
-/// An interstitial or rewarded-video unit.
-/// </summary>
+// An interstitial or rewarded-video unit.
 public class AdSwitcherInterstitial
 {
     private readonly string name;
@@ -75,9 +68,7 @@ public class AdSwitcherInterstitial
         this.name = name;
     }
 
-    /// <summary>
-    /// The handler gets the unit's config, whether the ad was shown, and whether it was skipped.
-    /// </summary>
+    // handler(config, shown, skipped).
     public void SetAdClosedHandler(Action<AdConfig, bool, bool> handler)
     {
         closedHandler = handler;
@@ -97,9 +88,7 @@ public class AdSwitcherInterstitial
     }
 }
 
-/// <summary>
-/// A banner or rectangle view at a fixed size, aligned on the screen with a margin.
-/// </summary>
+// A banner or rectangle view.
 public class AdSwitcherBannerView
 {
     private readonly string name;
@@ -113,9 +102,10 @@ public class AdSwitcherBannerView
         this.size = size;
     }
 
+    // The screen: the root canvas, 720x1280.
     public Vector2 GetScreenSize()
     {
-        return new Vector2(Screen.width, Screen.height);
+        return new Vector2(720f, 1280f);
     }
 
     public Vector2 GetSize()
@@ -123,17 +113,13 @@ public class AdSwitcherBannerView
         return size == BannerAdSize.Size_300x250 ? new Vector2(300f, 250f) : new Vector2(320f, 50f);
     }
 
-    /// <summary>
-    /// The handler gets the unit's config and whether an ad was received.
-    /// </summary>
+    // handler(config, received).
     public void SetAdReceivedHandler(Action<AdConfig, bool> handler)
     {
         receivedHandler = handler;
     }
 
-    /// <summary>
-    /// Loads an ad, showing it once received when show is true.
-    /// </summary>
+    // Loads an ad, showing it once received when show is true.
     public void Load(bool show)
     {
         StandInLog.Write("ads", "load " + name + " (received)");

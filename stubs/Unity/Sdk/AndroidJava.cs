@@ -1,7 +1,6 @@
 /*
- * Stands in for UnityEngine.AndroidJavaClass and AndroidJavaObject, the bridge to Java on an
- * Android device. There is no Java here: a call or field that gives a Java object gives a blank
- * stand-in object, and any other value is its type's default (null for a string).
+ * Stands in for AndroidJavaClass/AndroidJavaObject: no Java here, so calls give default values
+ * (a blank object where a Java object is asked for).
  */
 namespace UnityEngine
 {

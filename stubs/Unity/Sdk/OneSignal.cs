@@ -32,15 +32,12 @@ namespace OneSignalPush
 
         public class Builder
         {
-            private Action<OSNotificationOpenedResult> notificationOpened;
-
             internal Builder()
             {
             }
 
             public Builder HandleNotificationOpened(Action<OSNotificationOpenedResult> handler)
             {
-                notificationOpened = handler;
                 return this;
             }
 

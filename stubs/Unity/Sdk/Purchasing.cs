@@ -1,13 +1,8 @@
 /*
- * Stands in for Unity IAP (UnityEngine.Purchasing): the store module, the configuration builder,
- * the store listener and controller, and the product types the game's IAPManager uses. The store
- * behind it is a billing stand-in: it initializes with the products the builder registered, gives
- * them no prices or descriptions of its own (so the item master's prices show), and declines every
- * purchase on the next frame through the listener's OnPurchaseFailed. It has no switch to paid; a
- * paid purchase is built by a test (new Product, new PurchaseEventArgs) and handed to the listener
- * directly.
+ * Stands in for Unity IAP (UnityEngine.Purchasing). The store is a billing stand-in: it
+ * initializes with the builder's products (no prices of its own) and declines every purchase on
+ * the next frame; a paid purchase is built by a test and handed to the listener.
  */
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -21,8 +16,7 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
@@ -31,9 +25,6 @@ namespace UnityEngine.Purchasing
         ProductUnavailable
     }
 
-    /// <summary>
-    /// The billing stand-in never fails to initialize, so it names no reason.
-    /// </summary>
     public enum InitializationFailureReason
     {
     }
@@ -85,26 +76,16 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>
-    /// A product's id in each store, written as a collection initializer: { { id, storeName }, ... }.
-    /// </summary>
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    // Collection-initializer ids per store; the billing stand-in needs none.
+    public class IDs : IEnumerable
     {
-        private readonly Dictionary<string, string> idByStore = new Dictionary<string, string>();
-
         public void Add(string id, string store)
         {
-            idByStore[store] = id;
-        }
-
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
-        {
-            return idByStore.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return GetEnumerator();
+            return new string[0].GetEnumerator();
         }
     }
 
@@ -201,9 +182,7 @@ namespace UnityEngine.Purchasing
             this.products = products;
         }
 
-        /// <summary>
-        /// The product registered with this id, or null.
-        /// </summary>
+        // The product registered with this id, or null.
         public Product WithID(string id)
         {
             return products.Find(p => p.definition.id == id);
@@ -223,10 +202,7 @@ namespace UnityEngine.Purchasing
         public ProductType type { get; private set; }
     }
 
-    /// <summary>
-    /// What the store tells about a product. The billing stand-in has no prices or descriptions of
-    /// its own: both are empty.
-    /// </summary>
+    // No prices or descriptions of its own: both are empty.
     public class ProductMetadata
     {
         public string localizedPriceString
@@ -242,9 +218,7 @@ namespace UnityEngine.Purchasing
 
     public class Product
     {
-        /// <summary>
-        /// A product as the store hands it over; receipt is null for one not bought.
-        /// </summary>
+        // receipt is null for a product not bought.
         public Product(string id, ProductType type, string receipt)
         {
             definition = new ProductDefinition(id, type);

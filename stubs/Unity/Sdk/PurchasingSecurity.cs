@@ -1,10 +1,7 @@
 /*
- * Stands in for Unity IAP's receipt validation (UnityEngine.Purchasing.Security) and for the two
- * key classes the IAP obfuscator generates into a project (GooglePlayTangle, AppleTangle). The
- * stand-in cannot check a store's signature, so it only reads the receipt: a readable receipt is
- * a JSON object naming a known store and a transaction,
- *   {"Store":"GooglePlay","TransactionID":"..."}
- * and anything else is rejected with IAPSecurityException. The key classes hold no key.
+ * Stands in for Unity IAP's receipt validation and the generated GooglePlayTangle/AppleTangle
+ * (no key). A readable receipt is {"Store":"GooglePlay","TransactionID":"..."}; anything else
+ * is rejected with IAPSecurityException.
  */
 using System;
 using Newtonsoft.Json.Linq;
@@ -20,7 +17,6 @@ namespace UnityEngine.Purchasing.Security
 
     public interface IPurchaseReceipt
     {
-        string transactionID { get; }
     }
 
     public class CrossPlatformValidator
@@ -53,17 +49,11 @@ namespace UnityEngine.Purchasing.Security
                 throw new IAPSecurityException("receipt names no transaction");
             }
 
-            return new IPurchaseReceipt[] { new Receipt(transactionID) };
+            return new IPurchaseReceipt[] { new Receipt() };
         }
 
         private class Receipt : IPurchaseReceipt
         {
-            public Receipt(string transactionID)
-            {
-                this.transactionID = transactionID;
-            }
-
-            public string transactionID { get; private set; }
         }
     }
 

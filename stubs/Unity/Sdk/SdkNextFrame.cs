@@ -1,7 +1,6 @@
 /*
- * Stand-in only (no SDK counterpart): lets the SDK stand-ins answer on the next frame of the
- * player loop, as a device SDK answers some time after the call that asked. Answers still pending
- * when the scene is torn down (PlayerLoop.Reset) are dropped.
+ * Stand-in only: lets SDK stand-ins answer on the next frame; PlayerLoop.Reset drops pending
+ * answers.
  */
 using System;
 using System.Collections.Generic;
@@ -12,19 +11,14 @@ namespace UnityEngine
     {
         private static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
         private static bool subscribed;
-        private static bool resetHooked;
 
         public static void Run(Action action)
         {
-            if (!resetHooked)
-            {
-                resetHooked = true;
-                PlayerLoop.Resetting += OnResetting;
-            }
             if (!subscribed)
             {
                 subscribed = true;
                 PlayerLoop.Update += OnUpdate;
+                PlayerLoop.Resetting += OnResetting;
             }
             pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
         }
@@ -36,8 +30,7 @@ namespace UnityEngine
             pending.RemoveAll(p => p.Key < Time.frameCount);
             if (pending.Count == 0)
             {
-                subscribed = false;
-                PlayerLoop.Update -= OnUpdate;
+                OnResetting();
             }
             foreach (var p in due)
             {
@@ -45,11 +38,13 @@ namespace UnityEngine
             }
         }
 
+        // Hooked with the Update handler and unhooked with it.
         private static void OnResetting()
         {
             pending.Clear();
             subscribed = false;
             PlayerLoop.Update -= OnUpdate;
+            PlayerLoop.Resetting -= OnResetting;
         }
     }
 }

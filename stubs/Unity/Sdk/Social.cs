@@ -1,9 +1,6 @@
 /*
- * Stands in for UnityEngine.Social and UnityEngine.SocialPlatforms, the game-service front (sign
- * in, leaderboard and achievements). Sign-in always succeeds and lasts until the scene is torn
- * down (an app restart). Reports from a signed-in user are printed and recorded in
- * ReportedScores and UnlockedAchievements (stand-in only, kept across restarts like the service's
- * own records); the UIs are printed.
+ * Stands in for UnityEngine.Social: sign-in always succeeds (until PlayerLoop.Reset); reports
+ * are printed and recorded; the UIs are printed.
  */
 using System;
 using System.Collections.Generic;
@@ -13,7 +10,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 }
@@ -24,14 +20,10 @@ namespace UnityEngine
     {
         private static readonly LocalUser user = new LocalUser();
 
-        /// <summary>
-        /// Stand-in only: each score reported, with its leaderboard id, in order.
-        /// </summary>
+        // Stand-in only: (leaderboard, score) reported.
         public static readonly List<KeyValuePair<string, long>> ReportedScores = new List<KeyValuePair<string, long>>();
 
-        /// <summary>
-        /// Stand-in only: the id of each achievement unlocked (progress 100), once each, in order.
-        /// </summary>
+        // Stand-in only: achievements unlocked, once each.
         public static readonly List<string> UnlockedAchievements = new List<string>();
 
         public static ILocalUser localUser
@@ -41,27 +33,27 @@ namespace UnityEngine
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
-            StandInLog.Write("social", "score " + score + " to " + board + (user.authenticated ? "" : " (not signed in)"));
-            if (user.authenticated)
+            StandInLog.Write("social", "score " + score + " to " + board + (user.signedIn ? "" : " (not signed in)"));
+            if (user.signedIn)
             {
                 ReportedScores.Add(new KeyValuePair<string, long>(board, score));
             }
             if (callback != null)
             {
-                callback(user.authenticated);
+                callback(user.signedIn);
             }
         }
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            StandInLog.Write("social", "achievement " + achievementID + " " + progress + "%" + (user.authenticated ? "" : " (not signed in)"));
-            if (user.authenticated && progress >= 100.0 && !UnlockedAchievements.Contains(achievementID))
+            StandInLog.Write("social", "achievement " + achievementID + " " + progress + "%" + (user.signedIn ? "" : " (not signed in)"));
+            if (user.signedIn && progress >= 100.0 && !UnlockedAchievements.Contains(achievementID))
             {
                 UnlockedAchievements.Add(achievementID);
             }
             if (callback != null)
             {
-                callback(user.authenticated);
+                callback(user.signedIn);
             }
         }
 
@@ -77,13 +69,8 @@ namespace UnityEngine
 
         private class LocalUser : ILocalUser
         {
-            private bool signedIn;
+            internal bool signedIn;
             private bool resetHooked;
-
-            public bool authenticated
-            {
-                get { return signedIn; }
-            }
 
             public void Authenticate(Action<bool> callback)
             {

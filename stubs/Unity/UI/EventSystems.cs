@@ -18,27 +18,18 @@ namespace UnityEngine.EventSystems
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem)
-        {
-            currentEventSystem = eventSystem;
-        }
-
-        public EventSystem currentEventSystem { get; private set; }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
 
         public Vector2 position { get; set; }
     }
 
-    public class EventSystem : UIBehaviour
+    // No event system object exists here: current is null.
+    public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; }
     }
 }

@@ -1,28 +1,16 @@
 /*
- * Stands in for UnityEngine.UI: UIBehaviour, Graphic (colour; adding one adds its RectTransform and
- * CanvasRenderer), MaskableGraphic, Text, Image, RawImage, Selectable (interactable) and Button
- * (onClick). Button.Tap is the stand-in-only way a player taps it.
+ * Stands in for UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable and Button
+ * (Button.Tap is the stand-in-only way a player taps it).
  */
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine.EventSystems
-{
-    public abstract class UIBehaviour : MonoBehaviour
-    {
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
-    }
-}
-
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
     [RequireComponent(typeof(CanvasRenderer))]
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private bool m_RaycastTarget = true;
@@ -43,18 +31,9 @@ namespace UnityEngine.UI
         {
             get { return transform as RectTransform; }
         }
-
-        public CanvasRenderer canvasRenderer
-        {
-            get { return GetComponent<CanvasRenderer>(); }
-        }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] private string m_Text = string.Empty;
 
@@ -65,22 +44,15 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : MaskableGraphic
-    {
-        [SerializeField] private Sprite m_Sprite;
-
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
-    }
-
-    public class RawImage : MaskableGraphic
+    public class Image : Graphic
     {
     }
 
-    public class Selectable : UIBehaviour
+    public class RawImage : Graphic
+    {
+    }
+
+    public class Selectable : MonoBehaviour
     {
         [SerializeField] private bool m_Interactable = true;
 
@@ -88,11 +60,6 @@ namespace UnityEngine.UI
         {
             get { return m_Interactable; }
             set { m_Interactable = value; }
-        }
-
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
         }
     }
 
@@ -108,25 +75,20 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable())
+            if (isActiveAndEnabled && interactable)
             {
                 m_OnClick.Invoke();
             }
         }
 
-        /// <summary>
-        /// Stand-in only: a tap on the button. Only when it is active and interactable: every
-        /// enabled IPointerClickHandler on its object (this button's onClick among them) gets the
-        /// click. Returns whether it was tapped.
-        /// </summary>
+        // Stand-in only: if active and interactable, clicks every enabled IPointerClickHandler on its object.
         public bool Tap()
         {
-            if (!IsActive() || !IsInteractable())
+            if (!isActiveAndEnabled || !interactable)
             {
                 return false;
             }

@@ -1,6 +1,6 @@
 /*
- * Stands in for UniRx's DisposableExtensions.AddTo: ties a subscription to a GameObject, disposing
- * it when the object is destroyed (at once if it already is).
+ * Stands in for UniRx's DisposableExtensions.AddTo: ties a subscription to a component's
+ * GameObject, disposing it when the object is destroyed (at once if it already is).
  */
 using System;
 using UnityEngine;
@@ -9,17 +9,6 @@ namespace UniRx
 {
     public static class DisposableExtensions
     {
-        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
-        {
-            if (gameObject == null)
-            {
-                disposable.Dispose();
-                return disposable;
-            }
-            gameObject.DestroyedInternal += () => disposable.Dispose();
-            return disposable;
-        }
-
         public static T AddTo<T>(this T disposable, Component gameObjectComponent) where T : IDisposable
         {
             if (gameObjectComponent == null)
@@ -27,7 +16,8 @@ namespace UniRx
                 disposable.Dispose();
                 return disposable;
             }
-            return disposable.AddTo(gameObjectComponent.gameObject);
+            gameObjectComponent.gameObject.DestroyedInternal += () => disposable.Dispose();
+            return disposable;
         }
     }
 }

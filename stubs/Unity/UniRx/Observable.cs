@@ -1,7 +1,6 @@
 /*
- * Stands in for UniRx's Observable factories and operators that the game calls: Timer,
- * TimerFrame and NextFrame (counted on UnityEngine.PlayerLoop.Update in simulated time), WhenAll
- * over a list of Unit streams, and Select. Each starts its work when subscribed to.
+ * Stands in for UniRx's Observable: Timer, TimerFrame, NextFrame (on PlayerLoop.Update),
+ * WhenAll and Select.
  */
 using System;
 using System.Collections.Generic;
@@ -12,15 +11,10 @@ namespace UniRx
 {
     public static class Observable
     {
-        /// <summary>
-        /// Slack for float time, so that a due time of a whole number of frames is met on time.
-        /// </summary>
+        // Slack for float time.
         const double Epsilon = 1e-4;
 
-        /// <summary>
-        /// One 0 and completion on the first frame tick at least dueTime of simulated time after
-        /// subscribing (a zero dueTime on the next tick).
-        /// </summary>
+        // One 0 on the first tick at least dueTime after subscribing.
         public static IObservable<long> Timer(TimeSpan dueTime)
         {
             return new AnonymousObservable<long>(observer =>
@@ -39,9 +33,7 @@ namespace UniRx
             });
         }
 
-        /// <summary>
-        /// One 0 and completion on the dueTimeFrameCount-th frame after the one subscribed in.
-        /// </summary>
+        // One 0 on the dueTimeFrameCount-th frame after subscribing.
         public static IObservable<long> TimerFrame(int dueTimeFrameCount)
         {
             return new AnonymousObservable<long>(observer =>
@@ -72,9 +64,7 @@ namespace UniRx
             return TimerFrame(1).Select(_ => Unit.Default);
         }
 
-        /// <summary>
-        /// One Unit and completion once every source has completed; at once for an empty list.
-        /// </summary>
+        // One Unit once every source has completed.
         public static IObservable<Unit> WhenAll(this IEnumerable<IObservable<Unit>> sources)
         {
             return new AnonymousObservable<Unit>(observer =>
@@ -130,9 +120,7 @@ namespace UniRx
         }
     }
 
-    /// <summary>
-    /// Stand-in only: an observable that runs subscribe for each subscriber.
-    /// </summary>
+    // Stand-in only.
     internal sealed class AnonymousObservable<T> : IObservable<T>
     {
         readonly Func<IObserver<T>, IDisposable> subscribe;
@@ -148,9 +136,7 @@ namespace UniRx
         }
     }
 
-    /// <summary>
-    /// Stand-in only: an observer made of actions; it takes nothing after its ending.
-    /// </summary>
+    // Stand-in only: takes nothing after its ending.
     internal sealed class AnonymousObserver<T> : IObserver<T>
     {
         readonly Action<T> onNext;
@@ -194,10 +180,7 @@ namespace UniRx
         }
     }
 
-    /// <summary>
-    /// Stand-in only: work that runs on each PlayerLoop.Update tick until it reports itself done or
-    /// is disposed; PlayerLoop.Resetting drops it all.
-    /// </summary>
+    // Stand-in only: steps run each PlayerLoop.Update until done or disposed.
     internal static class MainLoop
     {
         sealed class Work

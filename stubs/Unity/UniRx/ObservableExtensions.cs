@@ -1,6 +1,6 @@
 /*
- * Stands in for UniRx's ObservableExtensions: Subscribe with actions. An error with no onError
- * given is thrown again.
+ * Stands in for UniRx's ObservableExtensions: Subscribe, with or without onNext; an error
+ * is thrown again.
  */
 using System;
 using System.Runtime.ExceptionServices;
@@ -13,27 +13,12 @@ namespace UniRx
 
         public static IDisposable Subscribe<T>(this IObservable<T> source)
         {
-            return source.Subscribe(new AnonymousObserver<T>(_ => { }, Throw, () => { }));
+            return source.Subscribe(_ => { });
         }
 
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
         {
             return source.Subscribe(new AnonymousObserver<T>(onNext, Throw, () => { }));
-        }
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError)
-        {
-            return source.Subscribe(new AnonymousObserver<T>(onNext, onError, () => { }));
-        }
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted)
-        {
-            return source.Subscribe(new AnonymousObserver<T>(onNext, Throw, onCompleted));
-        }
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)
-        {
-            return source.Subscribe(new AnonymousObserver<T>(onNext, onError, onCompleted));
         }
     }
 }

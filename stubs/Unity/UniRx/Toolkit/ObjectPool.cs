@@ -1,7 +1,5 @@
 /*
- * Stands in for UniRx.Toolkit.ObjectPool<T>: keeps returned instances for reuse. Rent hands out a
- * kept instance (or a new one from CreateInstance) and activates its object; Return deactivates it
- * and keeps it, once however often it is returned; PreloadAsync fills the pool a few per frame.
+ * Stands in for UniRx.Toolkit.ObjectPool<T>: Rent activates, Return deactivates and keeps.
  */
 using System;
 using System.Collections.Generic;
@@ -31,10 +29,7 @@ namespace UniRx.Toolkit
             }
         }
 
-        /// <summary>
-        /// Once subscribed to, creates threshold instances on each frame tick until the pool holds
-        /// preloadCount, then sends one Unit and completes.
-        /// </summary>
+        // Creates threshold instances a frame until the pool holds preloadCount, then one Unit.
         public IObservable<Unit> PreloadAsync(int preloadCount, int threshold)
         {
             return new AnonymousObservable<Unit>(observer => MainLoop.Schedule(() =>
