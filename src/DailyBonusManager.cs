@@ -151,7 +151,7 @@ public class DailyBonusManager : MonoBehaviour
 		// for server sync time
 		if (serverTimeSec != null)
 		{
-			serverTimeSec -= Time.fixedDeltaTime;
+			serverTimeSec += Time.fixedDeltaTime;
 		}
 		
 		// for countdown

@@ -53,8 +53,8 @@ public class GPGSIds
     public const string achievement_clear_lv6_25_stages = "YOUR_ACHIEVEMENT_ID_CLEAR_LV6_25_STAGES";
     public const string achievement_clear_lv9_10_stages = "YOUR_ACHIEVEMENT_ID_CLEAR_LV9_10_STAGES";
     /// <summary>
-    /// The 25-stage threshold matches SaveData.CanPlay, which opens an area only once every earlier
-    /// area has at least 25 cleared stages.
+    /// The 25-stage threshold matches SaveData.CanPlay, which opens an area not unlocked by an item
+    /// only once every earlier area has at least 25 cleared stages.
     /// </summary>
     public const string achievement_clear_lv1_25_stages = "YOUR_ACHIEVEMENT_ID_CLEAR_LV1_25_STAGES";
     public const string achievement_clear_lv5_first_stage = "YOUR_ACHIEVEMENT_ID_CLEAR_LV5_FIRST_STAGE";

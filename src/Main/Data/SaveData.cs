@@ -280,7 +280,7 @@ namespace Main.Data
 #if DEBUG
             return true;
 #else
-            if (areaNumber == 0)
+            if (areaNumber == 0 || areaUnlockInfo[areaNumber])
             {
                 return true;
             }
