@@ -55,15 +55,6 @@ namespace OneLinePlayer
         }
 
         /// <summary>
-        /// The item master's fields; the asset itself is a list to JSON readers, as it is enumerable.
-        /// </summary>
-        [System.Serializable]
-        private class ItemList
-        {
-            public List<IAPItemMaster.ItemElement> ItemElementList = new List<IAPItemMaster.ItemElement>();
-        }
-
-        /// <summary>
         /// A prefab root; its empty fields are filled when the whole scene is built.
         /// </summary>
         private static GameObject Prefab(string name, float width = 0, float height = 0)
@@ -113,7 +104,7 @@ namespace OneLinePlayer
 
             var itemMaster = ScriptableObject.CreateInstance<IAPItemMaster>();
             itemMaster.name = "IAPItemMaster";
-            itemMaster.ItemElementList = JsonUtility.FromJson<ItemList>(ReadResource("IAPItemMaster")).ItemElementList;
+            JsonUtility.FromJsonOverwrite(ReadResource("IAPItemMaster"), itemMaster);
             var iap = managers.AddComponent<IAPManager>();
             Scene.Set(iap, "publicKey", new TextAsset("PLACEHOLDER-GOOGLE-PLAY-PUBLIC-KEY"));
             Scene.Set(iap, "itemMaster", itemMaster);

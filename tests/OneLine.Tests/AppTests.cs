@@ -146,7 +146,7 @@ namespace OneLine.Tests
         }
 
         [Fact]
-        public void JapaneseShowsJapaneseShopAndBanner()
+        public void JapaneseShowsJapaneseShopRecommendAndBanner()
         {
             Start("Japanese");
             Assert.True(Game.Tap("ShopButton"));
@@ -154,6 +154,10 @@ namespace OneLine.Tests
             Assert.Contains("ヒント5個", screen);
             Assert.Contains("¥120", screen);
             Assert.True(Logged("[ads] load banner"));
+            Assert.True(Game.Tap("ShopScreen/BackButton"));
+            Assert.True(Game.Tap("RecommendButton"));
+            Game.Wait(1);
+            Assert.Contains("ナンバーブロック", Game.Screen());
             Start();
             Assert.False(Logged("[ads] load banner"));
         }

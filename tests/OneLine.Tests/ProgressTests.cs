@@ -88,6 +88,7 @@ namespace OneLine.Tests
             Start();
             Cleared(0, 0, 2);
             Clear(0, 1);
+            Assert.Contains("[ads] show rectangle_clear", StandInLog.Lines);
             StandInLog.Lines.Clear();
             Assert.True(Game.Tap("NextButton"));
             Game.Wait(1);
@@ -114,6 +115,42 @@ namespace OneLine.Tests
             Assert.True(Game.Tap("ShopScreen/BackButton"));
             Assert.True(Game.Tap("HomeButton"));
             Assert.True(SceneData.IsGameState(SceneData.GameState.Home));
+        }
+
+        [Fact]
+        public void LuckyChanceVideoAddsHint()
+        {
+            Start();
+            var save = SaveData.Instance;
+            save.reviewFlag = true;
+            save.IsTutorialNormalFinished = save.IsTutorialMultiLineFinished = save.IsTutorialOneWayFinished = true;
+            save.UnlockAreaByItem(1);
+            save.UnlockAreaByItem(2);
+            // Hint stages are cleared beforehand, so every clear below is a plain first clear.
+            for (int area = 0; area < 3; area++)
+            {
+                save.clearInfo[area].stageClearInfo.AddRange(Constants.HintStage);
+            }
+
+            // One first clear in five offers the video to a player who sees ads.
+            string screen = "";
+            for (int i = 0; !screen.Contains("Lucky chance!"); i++)
+            {
+                Assert.True(i < 60);
+                int stage = Enumerable.Range(0, 26).Except(Constants.HintStage).ElementAt(i % 22);
+                if (screen != "")
+                {
+                    Assert.True(Game.Tap("HomeButton"));
+                }
+                screen = Clear(i / 22, stage);
+            }
+            int hints = save.HintItemCount;
+            Assert.True(Game.Tap("ReviewButton"));
+            Game.Wait(1);
+            Assert.Contains("[ads] closed video_hint (watched through)", StandInLog.Lines);
+            Assert.Equal(hints + 1, save.HintItemCount);
+            Assert.True(Game.Tap("OKButton"));
+            Assert.Contains("[HomeButton]\n", Game.Screen());
         }
 
         [Fact]

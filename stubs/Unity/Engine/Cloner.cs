@@ -119,7 +119,7 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
                                                   BindingFlags.DeclaredOnly))
                     {
-                        if (!f.IsInitOnly && !f.IsNotSerialized &&
+                        if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) &&
                             (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) &&
                             IsSerializableType(f.FieldType))
                         {

@@ -35,6 +35,12 @@ namespace UnityEngine
                 return property;
             }
 
+            // A Unity object is read as an object even when it is enumerable, as Unity's serializer does.
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                return typeof(Object).IsAssignableFrom(objectType) ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+            }
+
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 var contract = base.CreateObjectContract(objectType);

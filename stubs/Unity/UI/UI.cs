@@ -1,6 +1,5 @@
 /*
- * Stands in for UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable and Button
- * (Button.Tap is the stand-in-only way a player taps it).
+ * Stands in for UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable and Button.
  */
 using System;
 using UnityEngine.Events;
@@ -83,25 +82,6 @@ namespace UnityEngine.UI
             {
                 m_OnClick.Invoke();
             }
-        }
-
-        // Stand-in only: if active and interactable, clicks every enabled IPointerClickHandler on its object.
-        public bool Tap()
-        {
-            if (!isActiveAndEnabled || !interactable)
-            {
-                return false;
-            }
-            var eventData = new PointerEventData(EventSystem.current);
-            foreach (var handler in GetComponents<IPointerClickHandler>())
-            {
-                var behaviour = handler as Behaviour;
-                if (behaviour == null || behaviour.isActiveAndEnabled)
-                {
-                    handler.OnPointerClick(eventData);
-                }
-            }
-            return true;
         }
     }
 }
