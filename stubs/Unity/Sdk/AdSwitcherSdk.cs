@@ -3,6 +3,7 @@
  * is received at once; an interstitial or video closes on the next frame as watched through.
  */
 using System;
+using UniRx;
 using UnityEngine;
 
 // The settings of one ad unit, handed back to its handlers.
@@ -77,7 +78,7 @@ public class AdSwitcherInterstitial
     public void Show()
     {
         StandInLog.Write("ads", "show " + name);
-        SdkNextFrame.Run(() =>
+        Observable.NextFrame().Subscribe(_ =>
         {
             StandInLog.Write("ads", "closed " + name + " (watched through)");
             if (closedHandler != null)

@@ -5,6 +5,7 @@
  */
 using System.Collections;
 using System.Collections.Generic;
+using UniRx;
 
 namespace UnityEngine.Purchasing
 {
@@ -163,7 +164,7 @@ namespace UnityEngine.Purchasing
                     reason = PurchaseFailureReason.ProductUnavailable;
                 }
                 StandInLog.Write("billing", "purchase " + productId + ": declined (" + reason + ")");
-                SdkNextFrame.Run(() => listener.OnPurchaseFailed(product, reason));
+                Observable.NextFrame().Subscribe(_ => listener.OnPurchaseFailed(product, reason));
             }
 
             public void ConfirmPendingPurchase(Product product)
