@@ -64,12 +64,13 @@ namespace OneLinePlayer
         public static GameObject TopHit(GameObject root, Vector2 point)
         {
             GameObject top = null;
+            var world = root.transform.TransformPoint(point);
             foreach (var go in DrawOrder(root))
             {
                 var graphic = go.GetComponent<Graphic>();
                 var rect = go.transform as RectTransform;
                 if (graphic != null && graphic.enabled && graphic.raycastTarget && rect != null && rect.lossyScale.x != 0 && rect.lossyScale.y != 0
-                    && rect.rect.Contains(rect.InverseTransformPoint(root.transform.TransformPoint(point))))
+                    && rect.rect.Contains(rect.InverseTransformPoint(world)))
                 {
                     top = go;
                 }

@@ -17,7 +17,7 @@ namespace OneLinePlayer
             while ((line = Console.ReadLine()) != null)
             {
                 session.Execute(line);
-                if (line.Trim().ToLowerInvariant() == "quit")
+                if (line.Trim() == "quit")
                 {
                     break;
                 }

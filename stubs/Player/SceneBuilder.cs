@@ -6,7 +6,6 @@
  * assets (PlayerLoop.BuildPrefabs), so their scripts wake only in the clones that the game instantiates.
  */
 using System.Collections.Generic;
-using System.IO;
 using Main.Data;
 using Main.Game;
 using UnityEngine;
@@ -29,7 +28,7 @@ namespace OneLinePlayer
         {
             var textData = ScriptableObject.CreateInstance<TextData>();
             textData.name = "TextData";
-            JsonUtility.FromJsonOverwrite(ReadResource("TextData"), textData);
+            JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("TextData").text, textData);
             GameObject managers, canvas;
             prefabs.Clear();
             using (PlayerLoop.BuildPrefabs())
@@ -47,11 +46,6 @@ namespace OneLinePlayer
             loaderObject.SetActive(false);
             Scene.Set(loaderObject.AddComponent<Loader>(), "objects", new Object[] { textData, managers, canvas });
             loaderObject.SetActive(true);
-        }
-
-        private static string ReadResource(string name)
-        {
-            return File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", name + ".json"));
         }
 
         /// <summary>
@@ -104,7 +98,7 @@ namespace OneLinePlayer
 
             var itemMaster = ScriptableObject.CreateInstance<IAPItemMaster>();
             itemMaster.name = "IAPItemMaster";
-            JsonUtility.FromJsonOverwrite(ReadResource("IAPItemMaster"), itemMaster);
+            JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("IAPItemMaster").text, itemMaster);
             var iap = managers.AddComponent<IAPManager>();
             Scene.Set(iap, "publicKey", new TextAsset("PLACEHOLDER-GOOGLE-PLAY-PUBLIC-KEY"));
             Scene.Set(iap, "itemMaster", itemMaster);
@@ -125,7 +119,7 @@ namespace OneLinePlayer
             var sceneData = canvas.AddComponent<SceneData>();
             var gameData = ScriptableObject.CreateInstance<GameData>();
             gameData.name = "GameData";
-            gameData.worldInfo = JsonUtility.FromJson<WorldInfo>(ReadResource("GameData"));
+            gameData.worldInfo = JsonUtility.FromJson<WorldInfo>(Resources.Load<TextAsset>("GameData").text);
             Scene.Set(sceneData, "gameData", gameData);
 
             Scene.Set(sceneData, "homeRootController", BuildHome(canvas));

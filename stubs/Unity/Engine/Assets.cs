@@ -4,7 +4,6 @@
  */
 using System;
 using System.IO;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -19,30 +18,8 @@ namespace UnityEngine
 
         internal void Awaken()
         {
-            Send("Awake");
-            Send("OnEnable");
-        }
-
-        private void Send(string message)
-        {
-            for (var t = GetType(); t != null && t != typeof(ScriptableObject); t = t.BaseType)
-            {
-                var method = t.GetMethod(message,
-                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                    null, Type.EmptyTypes, null);
-                if (method != null)
-                {
-                    try
-                    {
-                        method.Invoke(this, null);
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        Debug.LogException(e.InnerException ?? e);
-                    }
-                    return;
-                }
-            }
+            SendMessageInternal("Awake");
+            SendMessageInternal("OnEnable");
         }
     }
 

@@ -1,11 +1,7 @@
 /*
- * Stands in for Component, Behaviour and MonoBehaviour; messages are found by reflection,
- * private ones too.
+ * Stands in for Component, Behaviour and MonoBehaviour.
  */
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -67,70 +63,6 @@ namespace UnityEngine
         internal bool awoken;
         internal bool onEnableCalled;
         internal bool started;
-
-        private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messageCache =
-            new Dictionary<Type, Dictionary<string, MethodInfo>>();
-
-        private static readonly string[] MessageNames =
-        {
-            "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "LateUpdate", "OnDisable", "OnDestroy",
-            "OnApplicationPause"
-        };
-
-        internal static MethodInfo FindMessage(Type type, string name)
-        {
-            Dictionary<string, MethodInfo> methods;
-            lock (messageCache)
-            {
-                if (!messageCache.TryGetValue(type, out methods))
-                {
-                    methods = new Dictionary<string, MethodInfo>();
-                    foreach (var message in MessageNames)
-                    {
-                        for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                        {
-                            var m = Array.Find(
-                                t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
-                                             BindingFlags.DeclaredOnly),
-                                mi => mi.Name == message && !mi.IsGenericMethod &&
-                                      mi.GetParameters().Length == (message == "OnApplicationPause" ? 1 : 0));
-                            if (m != null)
-                            {
-                                methods[message] = m;
-                                break;
-                            }
-                        }
-                    }
-                    messageCache[type] = methods;
-                }
-            }
-            MethodInfo found;
-            return methods.TryGetValue(name, out found) ? found : null;
-        }
-
-        internal bool HasMessage(string name)
-        {
-            return FindMessage(GetType(), name) != null;
-        }
-
-        // An exception is logged, as Unity does.
-        internal object SendMessageInternal(string name, params object[] args)
-        {
-            var method = FindMessage(GetType(), name);
-            if (method == null)
-            {
-                return null;
-            }
-            try
-            {
-                return method.Invoke(this, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e);
-            }
-            return null;
-        }
 
         internal void Activate()
         {

@@ -216,8 +216,6 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public Vector2 center { get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); } }
-
         public bool Contains(Vector2 point)
         {
             return point.x >= m_XMin && point.x < m_XMin + m_Width && point.y >= m_YMin && point.y < m_YMin + m_Height;

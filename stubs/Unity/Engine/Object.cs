@@ -1,9 +1,11 @@
 /*
  * Stands in for UnityEngine.Object (destroyed objects equal null, Destroy at the end of the
- * frame), SerializeField and RequireComponent.
+ * frame, messages such as Awake found by reflection, private ones too), SerializeField and
+ * RequireComponent.
  */
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -67,6 +69,65 @@ namespace UnityEngine
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
+        }
+
+        private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messageCache =
+            new Dictionary<Type, Dictionary<string, MethodInfo>>();
+
+        private static readonly string[] MessageNames =
+        {
+            "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "LateUpdate", "OnDisable", "OnDestroy",
+            "OnApplicationPause"
+        };
+
+        private static MethodInfo FindMessage(Type type, string name)
+        {
+            Dictionary<string, MethodInfo> methods;
+            lock (messageCache)
+            {
+                if (!messageCache.TryGetValue(type, out methods))
+                {
+                    methods = new Dictionary<string, MethodInfo>();
+                    foreach (var message in MessageNames)
+                    {
+                        for (var t = type; t != null && t != typeof(Object); t = t.BaseType)
+                        {
+                            var m = Array.Find(
+                                t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
+                                             BindingFlags.DeclaredOnly),
+                                mi => mi.Name == message && !mi.IsGenericMethod &&
+                                      mi.GetParameters().Length == (message == "OnApplicationPause" ? 1 : 0));
+                            if (m != null)
+                            {
+                                methods[message] = m;
+                                break;
+                            }
+                        }
+                    }
+                    messageCache[type] = methods;
+                }
+            }
+            MethodInfo found;
+            return methods.TryGetValue(name, out found) ? found : null;
+        }
+
+        // An exception is logged, as Unity does.
+        internal object SendMessageInternal(string name, params object[] args)
+        {
+            var method = FindMessage(GetType(), name);
+            if (method == null)
+            {
+                return null;
+            }
+            try
+            {
+                return method.Invoke(this, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+            }
+            return null;
         }
 
         public static T Instantiate<T>(T original) where T : Object

@@ -109,7 +109,7 @@ namespace UnityEngine
         {
             foreach (var b in behaviours.ToArray())
             {
-                if (b.isActiveAndEnabled && b.HasMessage("OnApplicationPause"))
+                if (b.isActiveAndEnabled)
                 {
                     b.SendMessageInternal("OnApplicationPause", paused);
                 }
@@ -150,7 +150,7 @@ namespace UnityEngine
         {
             foreach (var b in behaviours.ToArray())
             {
-                if (b.started && b.isActiveAndEnabled && b.HasMessage(message))
+                if (b.started && b.isActiveAndEnabled)
                 {
                     b.SendMessageInternal(message);
                 }
@@ -382,11 +382,6 @@ namespace UnityEngine
         public static float time
         {
             get { return (float)(inFixedStep ? fixedTimeD : timeD); }
-        }
-
-        public static float deltaTime
-        {
-            get { return inFixedStep ? fixedDeltaTime : FrameSeconds; }
         }
 
         public static float realtimeSinceStartup

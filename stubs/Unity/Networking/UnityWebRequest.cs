@@ -1,6 +1,7 @@
 /*
- * Stands in for UnityWebRequest: real HTTP GETs, sent to UNITY_WEB_BASE (path and query kept)
- * when set, taken up at the start of the next frame; offline, a request fails at once.
+ * Stands in for UnityWebRequest: real HTTP GETs, sent to UNITY_WEB_BASE (path and query kept),
+ * taken up at the start of the next frame; offline or with no UNITY_WEB_BASE, a request fails at
+ * once (never to the host the game names).
  */
 using System;
 using System.Collections.Generic;
@@ -47,14 +48,13 @@ namespace UnityEngine.Networking
         public AsyncOperation Send()
         {
             operation = new AsyncOperation();
-            if (Application.internetReachability == NetworkReachability.NotReachable)
+            var webBase = Environment.GetEnvironmentVariable("UNITY_WEB_BASE");
+            if (Application.internetReachability == NetworkReachability.NotReachable || string.IsNullOrEmpty(webBase))
             {
                 Fail();
                 return operation;
             }
-            var webBase = Environment.GetEnvironmentVariable("UNITY_WEB_BASE");
-            var target = string.IsNullOrEmpty(webBase) ? url : webBase.TrimEnd('/') + new Uri(url).PathAndQuery;
-            task = client.SendAsync(new HttpRequestMessage(HttpMethod.Get, target));
+            task = client.SendAsync(new HttpRequestMessage(HttpMethod.Get, webBase.TrimEnd('/') + new Uri(url).PathAndQuery));
             pending.Add(this);
             return operation;
         }
