@@ -12,7 +12,8 @@ namespace OneLinePlayer
         {
             var session = Session.Start(
                 Environment.GetEnvironmentVariable("UNITY_PREFS"),
-                Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE") ?? "English");
+                Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE") ?? "English",
+                Environment.GetEnvironmentVariable("UNITY_NETWORK") != "off");
             string line;
             while ((line = Console.ReadLine()) != null)
             {

@@ -310,15 +310,15 @@ namespace UnityEngine
         private static void Unregister(Component c)
         {
             var b = c as MonoBehaviour;
-            if (b != null)
+            if (!ReferenceEquals(b, null))
             {
-                behaviours.Remove(b);
+                behaviours.RemoveAll(x => ReferenceEquals(x, b));
                 StopCoroutines(co => ReferenceEquals(co.owner, b));
             }
             var body = c as Rigidbody2D;
-            if (body != null)
+            if (!ReferenceEquals(body, null))
             {
-                bodies.Remove(body);
+                bodies.RemoveAll(x => ReferenceEquals(x, body));
             }
         }
 
