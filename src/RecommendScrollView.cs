@@ -15,11 +15,7 @@ public class RecommendScrollView : MonoBehaviour
 
 	public void Clear()
 	{
-		// Destroy takes effect at the end of the frame, so rows added in the same frame stay.
-		foreach (Transform child in this.content.transform)
-		{
-			Destroy(child.gameObject);
-		}
+		this.content.transform.DestroyChildren();
 	}
 
 	public void AddElement(string id, string title, string subTitle, string iconUrl, string storeUrl)

@@ -28,14 +28,31 @@ public class TextData : ScriptableObject
 	public enum Label
 	{
 		Unknown = -1,
-		OK = 101, Yes = 102, No = 103, UpdatePenaltyBonusDialogTitle = 104, UpdatePenaltyBonusDialogMessage = 105,
-		ClearCompleteLevelDialogTitle = 400, ClearNextLevelDialogMessage1 = 403, ClearNextLevelDialogMessage2 = 404,
-		ClearReviewRequest = 405, ClearReviewRequest2 = 406, ReviewRequest = 407,
-		ClearHintAddDialogMessage1 = 408, HintAddedDialogTitle = 409, ClearHintAddDialogMessage2 = 410,
-		ClearHintByMovieAdsLuckyChanceMessage1 = 411, ClearHintByMovieAdsLuckyChanceMessage2 = 412, ClearHintByMovieAdsLuckyChanceMessage3 = 413,
-		ClearIncentiveChanceLevel2Message = 414, ClearIncentiveChanceLevel2Message2 = 415,
-		IAPRestoreSuccessDialogTitle = 500, IAPRestoreSuccessDialogMessage = 501,
-		ErrorMessageNetworkDialogTitle = 702, ErrorMessageNetworkDialogMessage = 703, ErrorMessageIapDialogTitle = 704, ErrorMessageIapDialogMessage = 705,
+		OK = 101,
+		Yes = 102,
+		No = 103,
+		UpdatePenaltyBonusDialogTitle = 104,
+		UpdatePenaltyBonusDialogMessage = 105,
+		ClearCompleteLevelDialogTitle = 400,
+		ClearNextLevelDialogMessage1 = 403,
+		ClearNextLevelDialogMessage2 = 404,
+		ClearReviewRequest = 405,
+		ClearReviewRequest2 = 406,
+		ReviewRequest = 407,
+		ClearHintAddDialogMessage1 = 408,
+		HintAddedDialogTitle = 409,
+		ClearHintAddDialogMessage2 = 410,
+		ClearHintByMovieAdsLuckyChanceMessage1 = 411,
+		ClearHintByMovieAdsLuckyChanceMessage2 = 412,
+		ClearHintByMovieAdsLuckyChanceMessage3 = 413,
+		ClearIncentiveChanceLevel2Message = 414,
+		ClearIncentiveChanceLevel2Message2 = 415,
+		IAPRestoreSuccessDialogTitle = 500,
+		IAPRestoreSuccessDialogMessage = 501,
+		ErrorMessageNetworkDialogTitle = 702,
+		ErrorMessageNetworkDialogMessage = 703,
+		ErrorMessageIapDialogTitle = 704,
+		ErrorMessageIapDialogMessage = 705,
 	}
 
 	public List<TextElement> JpTextElementList;
@@ -66,9 +83,15 @@ public class TextData : ScriptableObject
 		return string.Format(Instance.TextByCode(code), parasmsObjects);
 	}
 
-	public static string Text(Label label) => Text((int)label);
+	public static string Text(Label label)
+	{
+		return Text((int)label);
+	}
 
-	public static string Format(Label label, params object[] parasmsObjects) => Format((int)label, parasmsObjects);
+	public static string Format(Label label, params object[] parasmsObjects)
+	{
+		return Format((int)label, parasmsObjects);
+	}
 
 	private string TextByCode(int code)
 	{

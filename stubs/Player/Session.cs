@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text;
 using Main.Game;
@@ -22,14 +21,6 @@ namespace OneLinePlayer
         private static WebStandIn web;
 
         private GameObject canvas;
-
-        /// <summary>
-        /// Base URL of the web stand-in this process started, or UNITY_WEB_BASE when none was started.
-        /// </summary>
-        public static string WebBase
-        {
-            get { return web != null ? web.BaseUrl : Environment.GetEnvironmentVariable("UNITY_WEB_BASE"); }
-        }
 
         public static Session Start(string prefsPath = null, string language = "English", bool network = true)
         {
@@ -56,13 +47,10 @@ namespace OneLinePlayer
         }
 
         /// <summary>
-        /// Runs one typed command and returns what it printed (stand-in prints included).
+        /// Runs one typed command.
         /// </summary>
-        public string Execute(string commandLine)
+        public void Execute(string commandLine)
         {
-            var original = Console.Out;
-            var captured = new StringWriter();
-            Console.SetOut(new TeeWriter { First = original, Second = captured });
             try
             {
                 Console.WriteLine("> " + commandLine);
@@ -106,11 +94,6 @@ namespace OneLinePlayer
             {
                 Console.WriteLine(e.Message);
             }
-            finally
-            {
-                Console.SetOut(original);
-            }
-            return captured.ToString();
         }
 
         /// <summary>
@@ -306,25 +289,6 @@ namespace OneLinePlayer
         private static string Format(Vector2 p)
         {
             return string.Format(CultureInfo.InvariantCulture, "({0} {1})", p.x, p.y);
-        }
-
-        /// <summary>
-        /// Writes to the console and keeps a copy, so Execute can return what a command printed.
-        /// </summary>
-        private sealed class TeeWriter : TextWriter
-        {
-            public TextWriter First, Second;
-
-            public override Encoding Encoding
-            {
-                get { return First.Encoding; }
-            }
-
-            public override void Write(char value)
-            {
-                First.Write(value);
-                Second.Write(value);
-            }
         }
     }
 }

@@ -45,10 +45,6 @@ namespace Main.Game
 
 		public void OnClick()
 		{
-			if (!this.IsOpen)
-			{
-				return;
-			}
 			SceneData.StageNumber = this.stageNumber;
 			SceneData.ChangeGameState(SceneData.GameState.Game);
 		}

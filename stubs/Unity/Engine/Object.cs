@@ -76,7 +76,7 @@ namespace UnityEngine
 
         private static readonly string[] MessageNames =
         {
-            "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "LateUpdate", "OnDisable", "OnDestroy",
+            "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "OnDisable", "OnDestroy",
             "OnApplicationPause"
         };
 

@@ -1,6 +1,6 @@
 /*
  * Stand-in only: the scene's objects, one frame of the player loop on simulated time
- * (Start, FixedUpdate every 0.02 s, Update, coroutines, the Update event, LateUpdate, Destroys),
+ * (Start, FixedUpdate every 0.02 s, Update, coroutines, the Update event, Destroys),
  * Reset, and Time.
  */
 using System;
@@ -72,7 +72,6 @@ namespace UnityEngine
                     }
                 }
             }
-            ForEachRunning("LateUpdate");
             ProcessDestroys();
         }
 
