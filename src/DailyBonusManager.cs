@@ -103,6 +103,8 @@ public class DailyBonusManager : MonoBehaviour
 	/// </summary>
 	private readonly WaitForSeconds WaitForRetrySeconds = new WaitForSeconds(3f);
 
+	private Coroutine syncCoroutine;
+
 	private void Awake()
 	{
 		Instance = this;
@@ -195,12 +197,16 @@ public class DailyBonusManager : MonoBehaviour
 
 	private void StartSyncTime()
 	{
-		StartCoroutine(SyncServerTimeSec(OnSyncSuccess, OnSyncFail));
+		StopSyncTime();
+		syncCoroutine = StartCoroutine(SyncServerTimeSec(OnSyncSuccess, OnSyncFail));
 	}
 
 	private void StopSyncTime()
 	{
-		StopCoroutine("SyncServerTimeSec");
+		if (syncCoroutine != null)
+		{
+			StopCoroutine(syncCoroutine);
+		}
 	}
 
 	private void OnSyncSuccess(double timeSec)
@@ -252,7 +258,7 @@ public class DailyBonusManager : MonoBehaviour
             // http.get
             string dateHeader = string.Empty;
             Exception exception = null;
-            var www = UnityWebRequest.Get(HttpNPTServerUrl);
+            using var www = UnityWebRequest.Get(HttpNPTServerUrl);
 
             yield return www.Send();
 

@@ -2,7 +2,7 @@
  * Emits a burst of pooled particles at Origin. Awake publishes the component as Instance, Start
  * builds the pool and preloads 48 particles, Play reactivates the object and starts a coroutine
  * that spends a 48-particle budget two per frame, and Clear deactivates the object and returns
- * every particle the pool has created.
+ * every particle still out to the pool.
  */
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 /*
  * UniRx object pool for Particle2D: CreateInstance instantiates the prefab under the given parent,
  * links the particle back to this pool so it can return itself, and records it so ReturnAll can
- * return every particle ever created.
+ * return every particle still out.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,6 +32,6 @@ public class Particle2DObjectPool : ObjectPool<Particle2D>
 
     public void ReturnAll()
     {
-        particleList.ForEach(Return);
+        particleList.FindAll(particle => particle.gameObject.activeSelf).ForEach(Return);
     }
 }

@@ -97,7 +97,7 @@ public class RecommendRootController : MonoBehaviour
 		{
 			yield break;
 		}
-		UnityWebRequest www = UnityWebRequest.Get(JsonUrl);
+		using UnityWebRequest www = UnityWebRequest.Get(JsonUrl);
 		yield return www.Send();
 		string jsonString;
 		// Only an error-free response with HTTP 200 is accepted. Anything else ends the coroutine

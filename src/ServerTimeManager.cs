@@ -80,7 +80,8 @@ public class ServerTimeManager : MonoBehaviour {
   #region 時間同期
 
   private void StartSyncTime() {
-    // Each call starts a new coroutine; an earlier one is stopped only through StopSyncTime.
+    // An earlier sync still running is stopped first, so one coroutine runs at a time.
+    StopSyncTime();
     syncCoroutine = StartCoroutine(SyncServerTimeSec(OnSyncSuccess, OnSyncFail));
   }
 
@@ -106,7 +107,7 @@ public class ServerTimeManager : MonoBehaviour {
       }
 
       string dateHeader = string.Empty;
-      var getTimeRequest = UnityWebRequest.Get(HttpNPTServerUrl);
+      using var getTimeRequest = UnityWebRequest.Get(HttpNPTServerUrl);
       yield return getTimeRequest.Send();
 
       // Only a non-error response with status 200 is used; anything else counts as a failure and

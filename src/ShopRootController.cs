@@ -169,4 +169,13 @@ public class ShopRootController : MonoBehaviour
 			IAPManager.Instance.OnIAPPurchased -= new Action<string, bool>(this.OnIAPPurchased);
 		}
 	}
+
+	private void OnDestroy()
+	{
+		if (this.saveData != null)
+		{
+			this.saveData.OnHintItemCountChange -= new Action<bool>(this.OnHintItemCountChange);
+			this.saveData.OnRemoveAdsItemChange -= new Action(this.OnRemoveAdsItemChange);
+		}
+	}
 }

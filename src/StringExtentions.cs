@@ -11,6 +11,6 @@ public static class StringExtentions
 
     public static string AppendBoldTag(this string text)
     {
-        return string.Format("<bold>{0}</bold>", text);
+        return string.Format("<b>{0}</b>", text);
     }
 }

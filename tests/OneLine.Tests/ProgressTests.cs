@@ -115,6 +115,19 @@ namespace OneLine.Tests
             Assert.True(Game.Tap("ShopScreen/BackButton"));
             Assert.True(Game.Tap("HomeButton"));
             Assert.True(SceneData.IsGameState(SceneData.GameState.Home));
+
+            // Next while some particles are still flying: each goes back to the pool once, so the
+            // next burst is 48 particles of its own.
+            Start();
+            OpenStage(0, 1);
+            DragHint();
+            Game.Wait(4);
+            Assert.True(Game.Tap("NextButton"));
+            Game.Wait(1);
+            DragHint();
+            Game.Wait(3.5f);
+            var particles = Particle2DFactory.Instance.transform;
+            Assert.Equal(48, Enumerable.Range(0, particles.childCount).Count(i => particles.GetChild(i).gameObject.activeSelf));
         }
 
         [Fact]

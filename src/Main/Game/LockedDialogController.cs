@@ -71,7 +71,7 @@ namespace Main.Game
                     (areaNumber + 1));
             }
 
-            priceText.text = unlockLevelItem.LocalPrice;
+            priceText.text = unlockLevelItem != null ? unlockLevelItem.LocalPrice : string.Empty;
             purchaseText.text = TextData.Text(205);
             reviewText.text = TextData.Text(204);
             cancelText.text = TextData.Text(206);

@@ -1,7 +1,7 @@
 /*
  * Stands in for UnityWebRequest: real HTTP GETs, sent to UNITY_WEB_BASE (path and query kept),
  * taken up at the start of the next frame; offline or with no UNITY_WEB_BASE, a request fails at
- * once (never to the host the game names).
+ * once (never to the host the game names). Dispose drops a request that is still waiting.
  */
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient();
         private static readonly TimeSpan ResponseWait = TimeSpan.FromSeconds(10);
@@ -57,6 +57,11 @@ namespace UnityEngine.Networking
             task = client.SendAsync(new HttpRequestMessage(HttpMethod.Get, webBase.TrimEnd('/') + new Uri(url).PathAndQuery));
             pending.Add(this);
             return operation;
+        }
+
+        public void Dispose()
+        {
+            pending.Remove(this);
         }
 
         public string GetResponseHeader(string name)

@@ -1,10 +1,12 @@
 /*
  * Stands in for AndroidJavaClass/AndroidJavaObject: no Java here, so calls give default values
- * (a blank object where a Java object is asked for).
+ * (a blank object where a Java object is asked for), and Dispose has no Java reference to free.
  */
+using System;
+
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -22,6 +24,10 @@ namespace UnityEngine
                 return (T)(object)new AndroidJavaObject("java.lang.Object");
             }
             return default(T);
+        }
+
+        public void Dispose()
+        {
         }
     }
 

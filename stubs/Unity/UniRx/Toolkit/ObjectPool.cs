@@ -23,10 +23,7 @@ namespace UniRx.Toolkit
         public void Return(T instance)
         {
             instance.gameObject.SetActive(false);
-            if (!pool.Contains(instance))
-            {
-                pool.Enqueue(instance);
-            }
+            pool.Enqueue(instance);
         }
 
         // Creates threshold instances a frame until the pool holds preloadCount, then one Unit.
