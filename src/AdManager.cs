@@ -26,10 +26,10 @@ public class AdManager : MonoBehaviour
             AdSwitcher.HasRemoveAdsItem = true;
         }
 
-        StartCoroutine(SetUpAdSwticher());
+        StartCoroutine(SetUpAdSwitcher());
     }
 
-    private IEnumerator SetUpAdSwticher()
+    private IEnumerator SetUpAdSwitcher()
     {
         // Yielding the started coroutine waits for it to finish, so Initialize never runs before
         // FetchReviewMode completes.

@@ -28,7 +28,7 @@ public static class AdSwitcher
     /// <summary>
     /// Stands in for a null onClose in ShowInterstitialNext.
     /// </summary>
-    private static readonly Action<AdConfig, bool, bool> NullCloseHandler = (AdConfig adConfig, bool reuslt, bool isSkip) => { };
+    private static readonly Action<AdConfig, bool, bool> NullCloseHandler = (AdConfig adConfig, bool result, bool isSkip) => { };
 
     private static IDisposable rectangleLoadObserver;
 
@@ -131,11 +131,11 @@ public static class AdSwitcher
 
         // The handler is set before Load so every successful load moves the rectangle to the
         // computed margin.
-        RectangleClear.SetAdReceivedHandler(RectangleRecieveHandler);
+        RectangleClear.SetAdReceivedHandler(RectangleReceiveHandler);
         RectangleClear.Load(false);
     }
 
-    private static void RectangleRecieveHandler(AdConfig adConfig, bool result)
+    private static void RectangleReceiveHandler(AdConfig adConfig, bool result)
     {
         // A failed load leaves the position unchanged.
         if (result)

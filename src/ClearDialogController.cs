@@ -58,7 +58,7 @@ public class ClearDialogController : MonoBehaviour
     {
         // The subscription is tied only to the button; Hide destroys this whole object, the button
         // included.
-        OnCanelButtonClickAsObservable().Subscribe(_ => Hide());
+        OnCancelButtonClickAsObservable().Subscribe(_ => Hide());
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public class ClearDialogController : MonoBehaviour
         return reviewButton.OnClickAsObservable().Select(_ => currentType);
     }
 
-    public IObservable<Unit> OnCanelButtonClickAsObservable()
+    public IObservable<Unit> OnCancelButtonClickAsObservable()
     {
         return cancelButton.OnClickAsObservable();
     }

@@ -111,11 +111,11 @@ public class DailyBonusButtonController : MonoBehaviour
 		}
 		// Fractions are cut off. For example, 3725.9 seconds gives 1 h, 2 min, 5 s and "01:02:05".
 		// Hours are not wrapped, so 100000 seconds shows "27:46:40".
-		int num = (int)doubleTimeSec.Value;
-		int num2 = num / 3600;
-		int num3 = num / 60 % 60;
-		int num4 = num % 60;
-		this.OffText.text = string.Format(DailyBonusButtonController.dateTimeFormat, num2, num3, num4);
+		int totalSeconds = (int)doubleTimeSec.Value;
+		int hours = totalSeconds / 3600;
+		int minutes = totalSeconds / 60 % 60;
+		int seconds = totalSeconds % 60;
+		this.OffText.text = string.Format(DailyBonusButtonController.dateTimeFormat, hours, minutes, seconds);
 	}
 
 	public void SetState(DailyBonusManager.State state)

@@ -26,7 +26,7 @@ public class DailyBonusManager : MonoBehaviour
 
 	public static DailyBonusManager Instance { get; private set; }
 
-	private static readonly string HttpNPTServerUrl = "https://time.example/servertime";
+	private static readonly string HttpNTPServerUrl = "https://time.example/servertime";
 
 	private static readonly string SaveKeyLastDailyBonusTime = "1line.dailybonus.lastDailyBonusTime";
 	private static readonly string SaveKeyIsSyncing = "1line.dailybonus.isSyncing";
@@ -36,9 +36,9 @@ public class DailyBonusManager : MonoBehaviour
 	/// </summary>
 	private static readonly int DefaultIntervalSecTimeToEnableBonus = 24 * 60 * 60;	// one day
 
-	private static readonly string RemoteSettingKeytIntervalTime = "SecTimeToEnableBonus";
+	private static readonly string RemoteSettingKeyIntervalTime = "SecTimeToEnableBonus";
 
-	private static readonly string SaveKeytIntervalTime = "1line.dailybonus.SecTimeToEnableBonus";
+	private static readonly string SaveKeyIntervalTime = "1line.dailybonus.SecTimeToEnableBonus";
 
 	private int intervalSecTimeToEnableBonus = DefaultIntervalSecTimeToEnableBonus;
 
@@ -132,20 +132,20 @@ public class DailyBonusManager : MonoBehaviour
 
 	private void InitOrRemoteSettingsUpdated()
 	{
-		int remoteIntervalSecTimeToEnableBonus = RemoteSettings.GetInt(RemoteSettingKeytIntervalTime, DefaultIntervalSecTimeToEnableBonus);
+		int remoteIntervalSecTimeToEnableBonus = RemoteSettings.GetInt(RemoteSettingKeyIntervalTime, DefaultIntervalSecTimeToEnableBonus);
 
 		// GetInt returns the default when the key is missing, so the default is saved then; only a
 		// delivered 0 skips the save and keeps the last stored interval.
 		if (remoteIntervalSecTimeToEnableBonus != 0)    // rollback to DefaultValue when SecTimeToEnableBonus isn't delivered
 		{
-			DataSerializer.SetData(SaveKeytIntervalTime, remoteIntervalSecTimeToEnableBonus, false);
+			DataSerializer.SetData(SaveKeyIntervalTime, remoteIntervalSecTimeToEnableBonus, false);
 		}
 		else
 		{
 		}
 
 		// Reads back the stored interval, falling back to 86400 when nothing was saved.
-		intervalSecTimeToEnableBonus = DataSerializer.GetData<int>(SaveKeytIntervalTime, DefaultIntervalSecTimeToEnableBonus);
+		intervalSecTimeToEnableBonus = DataSerializer.GetData<int>(SaveKeyIntervalTime, DefaultIntervalSecTimeToEnableBonus);
 	}
 
 	private void FixedUpdate()
@@ -190,7 +190,7 @@ public class DailyBonusManager : MonoBehaviour
 			if(PlayerPrefHelper.GetBool(SaveKeyIsSyncing))
 			{
 				CurrentState = State.None;
-				StartCoroutine(SyncServerTimeSec(SyncAtChekcout, () => {}));
+				StartCoroutine(SyncServerTimeSec(SyncAtCheckout, () => {}));
 			}
 		}
 	}
@@ -258,7 +258,7 @@ public class DailyBonusManager : MonoBehaviour
             // http.get
             string dateHeader = string.Empty;
             Exception exception = null;
-            using var www = UnityWebRequest.Get(HttpNPTServerUrl);
+            using var www = UnityWebRequest.Get(HttpNTPServerUrl);
 
             yield return www.Send();
 
@@ -295,7 +295,7 @@ public class DailyBonusManager : MonoBehaviour
             }
 
             // serverTimeSec is set here, before the callback, so both OnSyncSuccess and
-            // SyncAtChekcout find it already filled.
+            // SyncAtCheckout find it already filled.
             serverTimeSec = parseDatetime.ToUnixTimeSec();
             onSuccess(serverTimeSec.Value);
             yield break;
@@ -318,7 +318,7 @@ public class DailyBonusManager : MonoBehaviour
 			PlayerPrefHelper.SetBool(SaveKeyIsSyncing, true);
 			// The fail handler is empty, so failed retries leave the state at Wait instead of
 			// None.
-			StartCoroutine(SyncServerTimeSec(SyncAtChekcout, () => {}));
+			StartCoroutine(SyncServerTimeSec(SyncAtCheckout, () => {}));
 			SecTimeUntilNextLoginBonus = intervalSecTimeToEnableBonus;
 		}
 		
@@ -326,7 +326,7 @@ public class DailyBonusManager : MonoBehaviour
 		CurrentState = State.Wait;
 	}
 
-	private void SyncAtChekcout(double timeSec)
+	private void SyncAtCheckout(double timeSec)
 	{
 		serverTimeSec = timeSec;
 		// The saved claim time is the moment this sync succeeds, which can be later than the claim

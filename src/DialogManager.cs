@@ -213,7 +213,7 @@ public class DialogManager : MonoBehaviour
     obj.transform.SetParent(transform, false);
   }
 
-  public ResultDialogController ShowResultDialog(ResultDialogController.Type type, Action onShowCompelte = null, Action onWillHide = null, bool isPendingAd = false)
+  public ResultDialogController ShowResultDialog(ResultDialogController.Type type, Action onShowComplete = null, Action onWillHide = null, bool isPendingAd = false)
   {
     GameObject obj = null;
     // Ad and NoAd pick different prefabs, instantiated straight under this transform; None returns
@@ -240,7 +240,7 @@ public class DialogManager : MonoBehaviour
     resultDialog.DialogType = type;
     // Handlers are attached before Show, so they are in place for anything Show raises; a null
     // handler adds nothing.
-    resultDialog.OnShowComplte += onShowCompelte;
+    resultDialog.OnShowComplete += onShowComplete;
     resultDialog.OnWillHide += onWillHide;
     resultDialog.Show(isPendingAd);
 

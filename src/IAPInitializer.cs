@@ -24,7 +24,7 @@ public class IAPInitializer : MonoBehaviour {
   private IAPItemMaster itemMaster;
   private IAPManager manager;
 
-  public static bool EnebleErrorDialog;
+  public static bool EnableErrorDialog;
 
   #region MonoBehaviour
 
@@ -43,7 +43,7 @@ public class IAPInitializer : MonoBehaviour {
   #endregion
 
   public void Initialize(bool withErrorDialog = false) {
-    EnebleErrorDialog = withErrorDialog;
+    EnableErrorDialog = withErrorDialog;
 
     // When already initialized, the dialog flag is still updated but the handlers are left as they
     // are.
@@ -58,7 +58,7 @@ public class IAPInitializer : MonoBehaviour {
     // Offline: no retry is scheduled here, so purchasing stays uninitialized until Initialize is
     // called again.
     if (Application.internetReachability == NetworkReachability.NotReachable) {
-      if (EnebleErrorDialog) {
+      if (EnableErrorDialog) {
         SceneData.DialogManager.ShowNetworkErrorDialog();
       }
 
@@ -74,7 +74,7 @@ public class IAPInitializer : MonoBehaviour {
       // reported.
       manager.OnIAPInitialized -= OnIapInitialized;
     } else {
-      if (EnebleErrorDialog) {
+      if (EnableErrorDialog) {
         SceneData.DialogManager.ShowIAPErrorDialog();
       }
     }
@@ -88,17 +88,17 @@ public class IAPInitializer : MonoBehaviour {
     try {
       // First throws when no item has this Unity IAP id; that exception, like the one for an
       // unknown category, is caught below and becomes false.
-      var itemelementToBuy = itemMaster.First(itemElement => id == itemElement.IdUnityIAP);
+      var itemElementToBuy = itemMaster.First(itemElement => id == itemElement.IdUnityIAP);
 
-      switch (itemelementToBuy.Category) {
+      switch (itemElementToBuy.Category) {
         case IAPItemMaster.ItemElement.ItemCategory.UnLockLevel:
-          IncreaseUnlock(itemelementToBuy);
+          IncreaseUnlock(itemElementToBuy);
           break;
         case IAPItemMaster.ItemElement.ItemCategory.RemoveADs:
           IncreaseRemoveADs();
           break;
         case IAPItemMaster.ItemElement.ItemCategory.Hint:
-          IncreaseHint(itemelementToBuy);
+          IncreaseHint(itemElementToBuy);
           break;
         default:
           throw new ArgumentOutOfRangeException();
@@ -113,9 +113,9 @@ public class IAPInitializer : MonoBehaviour {
   /// <summary>
   /// ヒント加算
   /// </summary>
-  /// <param name="itemelementToBuy"></param>
-  void IncreaseHint(IAPItemMaster.ItemElement itemelementToBuy) {
-    SaveData.Instance.AddHintItem(itemelementToBuy.Extra, true);
+  /// <param name="itemElementToBuy"></param>
+  void IncreaseHint(IAPItemMaster.ItemElement itemElementToBuy) {
+    SaveData.Instance.AddHintItem(itemElementToBuy.Extra, true);
     SaveData.Instance.Save();
   }
 

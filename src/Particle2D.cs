@@ -77,7 +77,7 @@ public class Particle2D : MonoBehaviour
         transform.localScale *= value;
     }
 
-    void MultiVerocity(float value)
+    void MultiVelocity(float value)
     {
         this.rigidbody.velocity *= value;
     }

@@ -71,14 +71,14 @@ public class Particle2DFactory : MonoBehaviour
         }
     }
 
-    public Particle2D Create(float x = 0f, float y = 0f, float xnoize = 0.2f, float ynoise = 0.2f)
+    public Particle2D Create(float x = 0f, float y = 0f, float xnoise = 0.2f, float ynoise = 0.2f)
     {
         Particle2D particle = this.particle2DObjectPool.Rent();
         particle.Alpha = 1;
         // worldPositionStays false keeps local coordinates, so Position places the particle
         // relative to this factory.
         particle.transform.SetParent(transform, false);
-        particle.Position( x + Random.Range(-xnoize, xnoize), y + Random.Range(-ynoise, ynoise));
+        particle.Position( x + Random.Range(-xnoise, xnoise), y + Random.Range(-ynoise, ynoise));
         particle.Scale = UnityEngine.Random.Range(1f, 1.2f);
         // The integer Range excludes its upper bound, so angles are whole degrees 0 to 358 and
         // lifetimes run 50 to 79 steps.

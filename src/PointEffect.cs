@@ -46,7 +46,7 @@ public class PointEffect : MonoBehaviour
     /// Subscribe before the animation ends: after OnCompleted, a late subscriber receives only
     /// completion and no value.
     /// </summary>
-    public IObservable<Unit> OnAnimationComplteAsObservable()
+    public IObservable<Unit> OnAnimationCompleteAsObservable()
     {
         return onAnimationComplete;
     }

@@ -64,32 +64,32 @@ public class RecommendRootController : MonoBehaviour
 		List<Info> info = local.info;
 		if (RuntimeHelper.IsIOS)
 		{
-			info.ForEach(delegate(Info info2)
+			info.ForEach(delegate(Info element)
 			{
 				// Plain joining: base "a/" plus icon "b.png" gives "a/b.png", so any separator has
 				// to be in one of the two parts.
-				string url = new StringBuilder().Append(recommendInfo.icon_base_url_ios).Append(info2.icon).ToString();
-				string url2 = new StringBuilder().Append(local.appstore_base_url).Append(info2.store_url.ios).ToString();
-				recommendScrollView.AddElement(info2.id, info2.title, info2.sub_title, url, url2);
+				string iconUrl = new StringBuilder().Append(recommendInfo.icon_base_url_ios).Append(element.icon).ToString();
+				string storeUrl = new StringBuilder().Append(local.appstore_base_url).Append(element.store_url.ios).ToString();
+				recommendScrollView.AddElement(element.id, element.title, element.sub_title, iconUrl, storeUrl);
 			});
 		}
 		else
 		{
-			info.ForEach(delegate(Info info2)
+			info.ForEach(delegate(Info element)
 			{
-				string url = new StringBuilder().Append(recommendInfo.icon_base_url_android).Append(info2.icon).ToString();
-				string url2 = new StringBuilder().Append(local.googleplay_base_url).Append(info2.store_url.android).ToString();
-				recommendScrollView.AddElement(info2.id, info2.title, info2.sub_title, url, url2);
+				string iconUrl = new StringBuilder().Append(recommendInfo.icon_base_url_android).Append(element.icon).ToString();
+				string storeUrl = new StringBuilder().Append(local.googleplay_base_url).Append(element.store_url.android).ToString();
+				recommendScrollView.AddElement(element.id, element.title, element.sub_title, iconUrl, storeUrl);
 			});
 		}
 	}
 
 	private void FetchJsonData()
 	{
-		StartCoroutine(this.FetchJsonDateLoop());
+		StartCoroutine(this.FetchJsonDataLoop());
 	}
 
-	private IEnumerator FetchJsonDateLoop()
+	private IEnumerator FetchJsonDataLoop()
 	{
 		// With no network the coroutine ends without setting the flag, so the next enable tries
 		// again.
@@ -110,22 +110,22 @@ public class RecommendRootController : MonoBehaviour
 		{
 			yield break;
 		}
-		// A parse exception is caught and kept in ee. In that case the list is left as it was and
-		// the flag stays false.
-		Exception ee = null;
-		RecommendInfo recommentInfo = null;
+		// A parse exception is caught and kept in parseError. In that case the list is left as it
+		// was and the flag stays false.
+		Exception parseError = null;
+		RecommendInfo recommendInfo = null;
 		try
 		{
-			recommentInfo = JsonUtility.FromJson<RecommendInfo>(jsonString);
+			recommendInfo = JsonUtility.FromJson<RecommendInfo>(jsonString);
 		}
 		catch (Exception e)
 		{
-			ee = e;
+			parseError = e;
 		}
-		if (ee == null)
+		if (parseError == null)
 		{
 			isFetchJsonComplete = true;
-			UpdateScrollView(recommentInfo);
+			UpdateScrollView(recommendInfo);
 		}
 	}
 }

@@ -108,12 +108,12 @@ public static class RectTransformExtensions
         return rectTransform;
     }
 
-    public static float Hieght(this RectTransform rectTransform)
+    public static float Height(this RectTransform rectTransform)
     {
         return rectTransform.sizeDelta.y;
     }
 
-    public static RectTransform Hieght(this RectTransform rectTransform, float y)
+    public static RectTransform Height(this RectTransform rectTransform, float y)
     {
         var pos = rectTransform.sizeDelta;
         pos.y = y;

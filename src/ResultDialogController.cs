@@ -28,7 +28,7 @@ public class ResultDialogController : MonoBehaviour
     [SerializeField] private Text congrat;
     [SerializeField] private Button[] buttons;
 
-    public event Action OnShowComplte;
+    public event Action OnShowComplete;
     public event Action OnWillHide;
 
     public RectTransform RectTransform
@@ -222,9 +222,9 @@ public class ResultDialogController : MonoBehaviour
                     }
                 }
 
-                if (this.OnShowComplte != null)
+                if (this.OnShowComplete != null)
                 {
-                    this.OnShowComplte();
+                    this.OnShowComplete();
                 }
 
                 this.showAnimationComplete = true;

@@ -28,7 +28,7 @@ public class ServerTimeManager : MonoBehaviour {
     Sync
   }
 
-  private static readonly string HttpNPTServerUrl = "https://time.example/oneline/servertime";
+  private static readonly string HttpNTPServerUrl = "https://time.example/oneline/servertime";
   private readonly WaitForSeconds WaitForRetrySeconds = new WaitForSeconds(3.0f);
   public static ServerTimeManager Instance { get; private set; }
 
@@ -107,7 +107,7 @@ public class ServerTimeManager : MonoBehaviour {
       }
 
       string dateHeader = string.Empty;
-      using var getTimeRequest = UnityWebRequest.Get(HttpNPTServerUrl);
+      using var getTimeRequest = UnityWebRequest.Get(HttpNTPServerUrl);
       yield return getTimeRequest.Send();
 
       // Only a non-error response with status 200 is used; anything else counts as a failure and

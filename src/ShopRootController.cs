@@ -99,7 +99,7 @@ public class ShopRootController : MonoBehaviour
 						null,
 						SaveData.Instance.HintItemCount
 					}), TextData.Text(101), true, null);
-					this.PlayPointEffetct();
+					this.PlayPointEffect();
 					GAWrapper.LogShopEvent(GAWrapper.FakeProductIdHint1, GAWrapper.ShopLabel.success);
 				}
 			};
@@ -130,17 +130,17 @@ public class ShopRootController : MonoBehaviour
 		IAPManager.Instance.OnIAPPurchased -= new Action<string, bool>(this.OnIAPPurchased);
 		if (success)
 		{
-			this.PlayPointEffetct();
+			this.PlayPointEffect();
 		}
 	}
 
-	private void PlayPointEffetct()
+	private void PlayPointEffect()
 	{
-		GameObject gameObject = Main.Game.SceneData.PointEffect();
-		gameObject.transform.SetParent(this.hintCount.transform, false);
-		PointEffect component = gameObject.GetComponent<PointEffect>();
-		component.Color = new Color(0.9f, 0.5f, 0.18f);
-		component.Play(3f, 1.4f, true);
+		GameObject effectObject = Main.Game.SceneData.PointEffect();
+		effectObject.transform.SetParent(this.hintCount.transform, false);
+		PointEffect pointEffect = effectObject.GetComponent<PointEffect>();
+		pointEffect.Color = new Color(0.9f, 0.5f, 0.18f);
+		pointEffect.Play(3f, 1.4f, true);
 	}
 
 	public void OnRestoreClick()

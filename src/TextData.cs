@@ -78,9 +78,9 @@ public class TextData : ScriptableObject
 		return Instance.TextByCode(code);
 	}
 
-	public static string Format(int code, params object[] parasmsObjects)
+	public static string Format(int code, params object[] paramsObjects)
 	{
-		return string.Format(Instance.TextByCode(code), parasmsObjects);
+		return string.Format(Instance.TextByCode(code), paramsObjects);
 	}
 
 	public static string Text(Label label)
@@ -88,9 +88,9 @@ public class TextData : ScriptableObject
 		return Text((int)label);
 	}
 
-	public static string Format(Label label, params object[] parasmsObjects)
+	public static string Format(Label label, params object[] paramsObjects)
 	{
-		return Format((int)label, parasmsObjects);
+		return Format((int)label, paramsObjects);
 	}
 
 	private string TextByCode(int code)

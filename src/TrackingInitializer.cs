@@ -10,10 +10,10 @@ using UnityEngine;
 
 public class TrackingInitializer : MonoBehaviour {
   public static readonly string TapjoySDKKey = "YOUR_TAPJOY_SDK_KEY"; //Tapjoy用キー(TapjoyInitializerで使用)
-  private static readonly string AppsFlayerDevKey = "YOUR_APPSFLYER_DEV_KEY";
+  private static readonly string AppsFlyerDevKey = "YOUR_APPSFLYER_DEV_KEY";
   private static readonly string AppleAppID = "YOUR_APPLE_APP_ID";
   private static readonly string AndroidPackageName = "com.example.oneline";
-  private static readonly string AndoridGCMSenderId = "YOUR_GCM_SENDER_ID"; // Project Number
+  private static readonly string AndroidGCMSenderId = "YOUR_GCM_SENDER_ID"; // Project Number
 
   private bool tokenSent = false;
 
@@ -23,7 +23,7 @@ public class TrackingInitializer : MonoBehaviour {
     //---------- AppsFlyerの送信情報設定処理 ---------- //
     try {
       // 初期化
-      AppsFlyer.init(AppsFlayerDevKey);
+      AppsFlyer.init(AppsFlyerDevKey);
       AppsFlyer.setAppID(AndroidPackageName);
 
       AppsFlyer.loadConversionData("StartUp");
@@ -35,7 +35,7 @@ public class TrackingInitializer : MonoBehaviour {
       AppsFlyer.trackAppLaunch();
 
       // GCMSenderIdの設定
-      AppsFlyer.setGCMProjectNumber(AndoridGCMSenderId);
+      AppsFlyer.setGCMProjectNumber(AndroidGCMSenderId);
     }
     catch (System.Exception ex) {
       // An exception skips the remaining setup calls and is only logged, so the game starts

@@ -12,7 +12,7 @@ public class UpdateInfoManager {
 
     // 最新のバージョンで更新履歴にも記録されている.
     if (saveData.IsAsNewVersion()) {
-      saveData.AddUpdateHitory();
+      saveData.AddUpdateHistory();
       return;
     }
 
@@ -21,7 +21,7 @@ public class UpdateInfoManager {
       return;
     }
 
-    saveData.AddUpdateHitory();
+    saveData.AddUpdateHistory();
     saveData.AddPenaltyBonus();
     SceneData.DialogManager.ShowInfoDialog(
       TextData.Text(TextData.Label.UpdatePenaltyBonusDialogTitle),

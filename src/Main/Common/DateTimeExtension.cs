@@ -10,8 +10,8 @@ namespace Main.Common
   {
     public static double ToUnixTimeSec(this DateTime me)
     {
-      var obden = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-      var elapsed = me.ToUniversalTime().Subtract(obden);
+      var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+      var elapsed = me.ToUniversalTime().Subtract(epoch);
       return elapsed.TotalSeconds;
     }
   }

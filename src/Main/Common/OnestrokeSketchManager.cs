@@ -129,16 +129,16 @@ namespace Main.Common
       }
 
 
-      foreach (var route1 in routes)
+      foreach (var nextRoute in routes)
       {
         // A candidate that already has routeCount points is complete; otherwise the search
         // recurses and the first full-length result wins.
-        if (routeCount == route1.Count)
+        if (routeCount == nextRoute.Count)
         {
-          return route1;
+          return nextRoute;
         }
 
-        var result = GetRoute(allPoints, allLines, routeCount, route1);
+        var result = GetRoute(allPoints, allLines, routeCount, nextRoute);
         if(result == null)
         {
           continue;

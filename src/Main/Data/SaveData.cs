@@ -22,7 +22,7 @@ namespace Main.Data
 
         static SaveData instance;
 
-        static readonly int HintCountOfPenaly = 15;
+        static readonly int HintCountOfPenalty = 15;
         static readonly int HintCountOfUpdate = 5;
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Main.Data
 
         public bool[] areaUnlockInfo = new bool[10];
 
-        List<string> UpdatInfoHistory
+        List<string> UpdateInfoHistory
         {
             get
             {
@@ -298,12 +298,12 @@ namespace Main.Data
 
         public bool HasUpdateHistory()
         {
-            return UpdatInfoHistory.Contains(OneLine.Version.BundleVersion);
+            return UpdateInfoHistory.Contains(OneLine.Version.BundleVersion);
         }
 
-        public void AddUpdateHitory()
+        public void AddUpdateHistory()
         {
-            UpdatInfoHistory.Add(OneLine.Version.BundleVersion);
+            UpdateInfoHistory.Add(OneLine.Version.BundleVersion);
             Save();
         }
 
@@ -312,7 +312,7 @@ namespace Main.Data
         /// </summary>
         public void AddPenaltyBonus()
         {
-            AddHintItem(HintCountOfPenaly, true);
+            AddHintItem(HintCountOfPenalty, true);
         }
 
         /// <summary>

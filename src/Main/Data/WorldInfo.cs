@@ -44,17 +44,17 @@ namespace Main.Data
         public StageInfo FirstStageOfOneWay()
         {
             var stage = areas.SelectMany(areaInfo => areaInfo.stages)
-                .FirstOrDefault(stageInfo => stageInfo.lines.Any(linInfo => linInfo.type == LineInfo.Type.OneWay));
+                .FirstOrDefault(stageInfo => stageInfo.lines.Any(lineInfo => lineInfo.type == LineInfo.Type.OneWay));
             return stage;
         }
 
         /// <summary>
         /// Same search as above, for Twice lines.
         /// </summary>
-        public StageInfo FirstStageOfMulitiLine()
+        public StageInfo FirstStageOfMultiLine()
         {
             var stage = areas.SelectMany(areaInfo => areaInfo.stages)
-                .FirstOrDefault(stageInfo => stageInfo.lines.Any(linInfo => linInfo.type == LineInfo.Type.Twice));
+                .FirstOrDefault(stageInfo => stageInfo.lines.Any(lineInfo => lineInfo.type == LineInfo.Type.Twice));
             return stage;
         }
     }

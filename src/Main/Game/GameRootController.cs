@@ -344,12 +344,12 @@ namespace Main.Game
             for (int i = 0; i < points.Count; i++) {
                 PointInfo point = points[i];
                
-                GameObject pointObje = Instantiate(pointPrefab) as GameObject;
-                pointObje.transform.localPosition = point.position;
+                GameObject pointObject = Instantiate(pointPrefab) as GameObject;
+                pointObject.transform.localPosition = point.position;
                 // SetParent with worldPositionStays false keeps the local position set above
                 // inside the points root.
-                pointObje.transform.SetParent(pointsRootObject.transform, false);
-                PointController pointControl = pointObje.GetComponent<PointController>();
+                pointObject.transform.SetParent(pointsRootObject.transform, false);
+                PointController pointControl = pointObject.GetComponent<PointController>();
                 pointControl.pointInfo = point;
                 pointControllers.Add(pointControl);
             }
@@ -902,7 +902,7 @@ namespace Main.Game
                 case ClearDialogController.ClearDialogType.ReviewRequestWithHintPointAdd:
                     clearDialog.OnReviewButtonClickAsObservable()
                                .Subscribe(currentType => Review());
-                    clearDialog.OnCanelButtonClickAsObservable()
+                    clearDialog.OnCancelButtonClickAsObservable()
                                .Subscribe(_ => OnCloseAllDialog());
                     break;
 
@@ -914,7 +914,7 @@ namespace Main.Game
                                    Review();
                                    GAWrapper.LogDialogEvent(GAWrapper.DialogEventAction.next_level_open, GAWrapper.DialogEventLabel.tap);
                                });
-                    clearDialog.OnCanelButtonClickAsObservable()
+                    clearDialog.OnCancelButtonClickAsObservable()
                                .Subscribe(_ => OnCloseAllDialog());
                     break;
 
@@ -926,7 +926,7 @@ namespace Main.Game
                                    Review();
                                    GAWrapper.LogDialogEvent(GAWrapper.DialogEventAction.level2_unlock_chance, GAWrapper.DialogEventLabel.tap);
                                });
-                    clearDialog.OnCanelButtonClickAsObservable()
+                    clearDialog.OnCancelButtonClickAsObservable()
                                .Subscribe(_ => OnCloseAllDialog());
                     break;
 
@@ -939,7 +939,7 @@ namespace Main.Game
                                    clearDialog.Hide();
                                    GAWrapper.LogDialogEvent(GAWrapper.DialogEventAction.request, GAWrapper.DialogEventLabel.tap);
                                });
-                    clearDialog.OnCanelButtonClickAsObservable()
+                    clearDialog.OnCancelButtonClickAsObservable()
                                .Subscribe(_ => OnCloseAllDialog());
                     break;
 
@@ -961,7 +961,7 @@ namespace Main.Game
                 case ClearDialogController.ClearDialogType.HintPointByMovieAdsLuckyChance:
                     clearDialog.OnReviewButtonClickAsObservable()
                                .Subscribe(currentType => ShowVideoHint());
-                    clearDialog.OnCanelButtonClickAsObservable()
+                    clearDialog.OnCancelButtonClickAsObservable()
                                .Subscribe(_ => OnCloseAllDialog());
                     break;
 
@@ -1092,7 +1092,7 @@ namespace Main.Game
             effectObject.transform.SetParent(pointsRootObject.transform, false);
             effectObject.transform.localPosition = target.localPosition;
             point.Play(size, duration, withHintSE);
-            return point.OnAnimationComplteAsObservable();
+            return point.OnAnimationCompleteAsObservable();
         }
 
         public void OnBackClick()

@@ -22,7 +22,7 @@ namespace Main.Game
 		/// Click gate. Each accepted click clears it, and a one-second timer or OnEnable sets it
 		/// again.
 		/// </summary>
-		private bool eneble;
+		private bool enable;
 
 		private void Start()
 		{
@@ -31,7 +31,7 @@ namespace Main.Game
 
 		private void OnEnable()
 		{
-			this.eneble = true;
+			this.enable = true;
 			this.hintCountText.text = Main.Data.SaveData.Instance.HintItemCount.ToString();
 		}
 
@@ -48,21 +48,21 @@ namespace Main.Game
 
 		public void OnClick()
 		{
-			if (!this.eneble)
+			if (!this.enable)
 			{
 				return;
 			}
 			SoundManager.PlaySE(SoundManager.SEType.Select);
-			this.eneble = false;
+			this.enable = false;
 			Observable.Timer(TimeSpan.FromSeconds(1.0)).Subscribe(delegate(long _)
 			{
-				this.eneble = true;
+				this.enable = true;
 			});
 			// Compares the stage's hint list with three entries per hint already used. For
 			// example, UseHintCount 2 gives 6, so a stage with 6 or fewer entries gets no hint and
 			// nothing is spent.
-			int num = 3 * SceneData.GameRootController.UseHintCount;
-			if (SceneData.StageInfo.hint.Count <= num)
+			int shownHintCount = 3 * SceneData.GameRootController.UseHintCount;
+			if (SceneData.StageInfo.hint.Count <= shownHintCount)
 			{
 				return;
 			}

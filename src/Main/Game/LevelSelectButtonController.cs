@@ -77,8 +77,8 @@ namespace Main.Game
 		{
 			if (!Main.Data.SaveData.Instance.CanPlay(this.areaNumber))
 			{
-				IAPItemMaster iAPItemMaster = IAPManager.Instance.IAPItemMaster;
-				IAPItemMaster.ItemElement info = (from item in iAPItemMaster
+				IAPItemMaster itemMaster = IAPManager.Instance.IAPItemMaster;
+				IAPItemMaster.ItemElement info = (from item in itemMaster
 				where item.Category == IAPItemMaster.ItemElement.ItemCategory.UnLockLevel
 				where item.Extra == this.areaNumber
 				select item).FirstOrDefault<IAPItemMaster.ItemElement>();

@@ -87,19 +87,19 @@ namespace Main.Game
         {
             if (!IsIOS)
             {
-                SetReviewButtonvisible(false);
+                SetReviewButtonVisible(false);
                 return;
             }
 
             if (areaNumber != 1)
             {
-                SetReviewButtonvisible(false);
+                SetReviewButtonVisible(false);
                 return;
             }
 
             if (!SceneData.EnableIncentiveReview)
             {
-                SetReviewButtonvisible(false);
+                SetReviewButtonVisible(false);
                 return;
             }
 
@@ -165,7 +165,7 @@ namespace Main.Game
             Destroy(gameObject);
         }
 
-        private void SetReviewButtonvisible(bool visible)
+        private void SetReviewButtonVisible(bool visible)
         {
             // The spacer takes the review button's place when the button is hidden.
             spacer.SetActive(!visible);

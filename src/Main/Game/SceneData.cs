@@ -201,7 +201,7 @@ namespace Main.Game
 
             // Runs after worldInfo is assigned, because both searches scan its areas in order.
             FirstStageOfOneWay = worldInfo.FirstStageOfOneWay();
-            FirstStageOfMultiLine = worldInfo.FirstStageOfMulitiLine();
+            FirstStageOfMultiLine = worldInfo.FirstStageOfMultiLine();
         }
 
         private void Start()
@@ -257,11 +257,11 @@ namespace Main.Game
             // Shop, LevelSelect and Result.
             if (nextState == GameState.Shop || nextState == GameState.LevelSelect || nextState == GameState.Result)
             {
-                IAPInitializer.EnebleErrorDialog = true;
+                IAPInitializer.EnableErrorDialog = true;
             }
             else
             {
-                IAPInitializer.EnebleErrorDialog = false;
+                IAPInitializer.EnableErrorDialog = false;
             }
 
             LogState(nextState);

@@ -2,7 +2,7 @@
 /// Returns a new string with the text wrapped in a color tag carrying the given value, or in a bold
 /// tag; the input string is unchanged.
 /// </summary>
-public static class StringExtentions
+public static class StringExtensions
 {
     public static string AppendColorTag(this string text, string colorHex)
     {
