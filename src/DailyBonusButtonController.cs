@@ -56,8 +56,8 @@ public class DailyBonusButtonController : MonoBehaviour
 		this.manager = DailyBonusManager.Instance;
 		this.SetTimeText(this.manager.SecTimeUntilNextLoginBonus);
 		this.SetState(this.manager.CurrentState);
-		this.manager.OnUpdateState += new Action<DailyBonusManager.State>(this.SetState);
-		this.manager.OnUpdateTime += new Action<double?>(this.SetTimeText);
+		this.manager.OnUpdateState += this.SetState;
+		this.manager.OnUpdateTime += this.SetTimeText;
 		this.On.onClick.AddListener(delegate
 		{
 			Main.Data.SaveData.Instance.AddHintItem(1, true);

@@ -140,9 +140,6 @@ public class DailyBonusManager : MonoBehaviour
 		{
 			DataSerializer.SetData(SaveKeyIntervalTime, remoteIntervalSecTimeToEnableBonus, false);
 		}
-		else
-		{
-		}
 
 		// Reads back the stored interval, falling back to 86400 when nothing was saved.
 		intervalSecTimeToEnableBonus = DataSerializer.GetData<int>(SaveKeyIntervalTime, DefaultIntervalSecTimeToEnableBonus);
@@ -163,7 +160,7 @@ public class DailyBonusManager : MonoBehaviour
             
 			// Example: 0.01 s left with a 0.02 s step gives -0.01, so the state becomes
 			// EnableBonus and the countdown is set to null, which tells listeners to hide it.
-			if (SecTimeUntilNextLoginBonus != null && (double) SecTimeUntilNextLoginBonus <= 0)
+			if (SecTimeUntilNextLoginBonus != null && SecTimeUntilNextLoginBonus <= 0)
 			{
 				// enable Bonus
 				CurrentState = State.EnableBonus;
@@ -219,7 +216,7 @@ public class DailyBonusManager : MonoBehaviour
 		// clears the negative countdown on its next step.
 		SecTimeUntilNextLoginBonus = intervalSecTimeToEnableBonus - sleepTime;
 
-		if (SecTimeUntilNextLoginBonus != null && (double) SecTimeUntilNextLoginBonus > 0)
+		if (SecTimeUntilNextLoginBonus != null && SecTimeUntilNextLoginBonus > 0)
 		{
 			CurrentState = State.Wait;
 		}

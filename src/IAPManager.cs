@@ -174,9 +174,7 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 
     var error = default(IAPSecurityException);
     try {
-      var result = validator.Validate(receipt);
-      foreach (var productReceipt in result) {
-      }
+      validator.Validate(receipt);
     }
     catch (IAPSecurityException e) {
       error = e;

@@ -15,8 +15,7 @@ public static class IDHelperAndroid
 		using var context = jobject.GetStatic<AndroidJavaObject>("currentActivity");
 		using var content = context.Call<AndroidJavaObject>("getContentResolver");
 		using var secure = new AndroidJavaClass("android.provider.Settings$Secure");
-		var id = secure.CallStatic<string>("getString", content, "android_id");
-		return id;
+		return secure.CallStatic<string>("getString", content, "android_id");
 	}
 
 	public static string IMEI()
@@ -24,7 +23,6 @@ public static class IDHelperAndroid
 		using var jobject = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		using var context = jobject.GetStatic<AndroidJavaObject>("currentActivity");
 		using var manager = context.Call<AndroidJavaObject>("getSystemService", "phone");
-		string imei = manager.Call<string> ("getDeviceId");
-		return imei;
+		return manager.Call<string> ("getDeviceId");
 	}
 }

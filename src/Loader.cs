@@ -26,8 +26,7 @@ public class Loader : MonoBehaviour
 
         for (int i = 0; i < objects.Length; i++)
         {
-            var obj = objects[i];
-            Instantiate(obj);
+            Instantiate(objects[i]);
         }
     }
 }

@@ -20,7 +20,7 @@ public class RecommendScrollView : MonoBehaviour
 
 	public void AddElement(string id, string title, string subTitle, string iconUrl, string storeUrl)
 	{
-		GameObject element = UnityEngine.Object.Instantiate(this.elementPrefab) as GameObject;
+		GameObject element = UnityEngine.Object.Instantiate(this.elementPrefab);
 		element.name = id;
 		element.transform.SetParent(this.content.transform, false);
 		element.GetComponent<RecommendScrollViewElement>().SetValues(title, subTitle, storeUrl);

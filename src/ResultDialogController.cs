@@ -169,9 +169,7 @@ public class ResultDialogController : MonoBehaviour
     {
         if (this.IsDestroyed)
         {
-            var log = "ResultDialogController#OnInterstitialNextClose was called after destroy.";
-
-            GAWrapper.LogException(log, false);
+            GAWrapper.LogException("ResultDialogController#OnInterstitialNextClose was called after destroy.", false);
             return;
         }
 

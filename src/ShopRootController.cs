@@ -33,11 +33,11 @@ public class ShopRootController : MonoBehaviour
 	private void Start()
 	{
 		this.saveData = SaveData.Instance;
-		this.saveData.OnHintItemCountChange += new Action<bool>(this.OnHintItemCountChange);
-		this.saveData.OnRemoveAdsItemChange += new Action(this.OnRemoveAdsItemChange);
+		this.saveData.OnHintItemCountChange += this.OnHintItemCountChange;
+		this.saveData.OnRemoveAdsItemChange += this.OnRemoveAdsItemChange;
 		// The last argument is true only while the remove-ads item is not owned.
 		this.scroll.CreateList(IAPManager.Instance.IAPItemMaster, 3, !this.saveData.HasRemoveAdsItem);
-		this.scroll.OnItemClick += new Action<IAPItemMaster.ItemElement>(this.OnShopItemClick);
+		this.scroll.OnItemClick += this.OnShopItemClick;
 		this.restoreButton.SetActive(false);
 	}
 
@@ -119,7 +119,7 @@ public class ShopRootController : MonoBehaviour
 		if (item.Category == IAPItemMaster.ItemElement.ItemCategory.Hint)
 		{
 			// Only hint items get this handler, so other categories play no point effect.
-			IAPManager.Instance.OnIAPPurchased += new Action<string, bool>(this.OnIAPPurchased);
+			IAPManager.Instance.OnIAPPurchased += this.OnIAPPurchased;
 		}
 		IAPManager.Instance.Purchase(item.IdUnityIAP);
 	}
@@ -127,7 +127,7 @@ public class ShopRootController : MonoBehaviour
 	private void OnIAPPurchased(string id, bool success)
 	{
 		// Removes itself first, so each subscription handles exactly one purchase result.
-		IAPManager.Instance.OnIAPPurchased -= new Action<string, bool>(this.OnIAPPurchased);
+		IAPManager.Instance.OnIAPPurchased -= this.OnIAPPurchased;
 		if (success)
 		{
 			this.PlayPointEffect();
@@ -166,7 +166,7 @@ public class ShopRootController : MonoBehaviour
 		// never reported back before the shop was hidden.
 		if (IAPManager.Instance)
 		{
-			IAPManager.Instance.OnIAPPurchased -= new Action<string, bool>(this.OnIAPPurchased);
+			IAPManager.Instance.OnIAPPurchased -= this.OnIAPPurchased;
 		}
 	}
 
@@ -174,8 +174,8 @@ public class ShopRootController : MonoBehaviour
 	{
 		if (this.saveData != null)
 		{
-			this.saveData.OnHintItemCountChange -= new Action<bool>(this.OnHintItemCountChange);
-			this.saveData.OnRemoveAdsItemChange -= new Action(this.OnRemoveAdsItemChange);
+			this.saveData.OnHintItemCountChange -= this.OnHintItemCountChange;
+			this.saveData.OnRemoveAdsItemChange -= this.OnRemoveAdsItemChange;
 		}
 	}
 }

@@ -37,11 +37,11 @@ public class ShopScrollViewController : MonoBehaviour
 			}
 			if (count % columns == 0)
 			{
-				row = UnityEngine.Object.Instantiate(this.rowPrefab) as GameObject;
+				row = UnityEngine.Object.Instantiate(this.rowPrefab);
 				row.name = "Row" + (count / columns);
 				row.transform.SetParent(this.content.transform, false);
 			}
-			GameObject button = UnityEngine.Object.Instantiate(this.itemPrefab) as GameObject;
+			GameObject button = UnityEngine.Object.Instantiate(this.itemPrefab);
 			// Named by the store id; the rewarded-video hint has none in the store.
 			button.name = item.Code == IAPItemMaster.ItemElement.NullCode ? "VideoHint" : item.IdUnityIAP;
 			button.transform.SetParent(row.transform, false);

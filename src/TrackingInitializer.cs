@@ -18,7 +18,7 @@ public class TrackingInitializer : MonoBehaviour {
   private bool tokenSent = false;
 
   private IEnumerator Start() {
-    AppsFlyer.setIsDebug((UnityEngine.Debug.isDebugBuild));
+    AppsFlyer.setIsDebug(UnityEngine.Debug.isDebugBuild);
 
     //---------- AppsFlyerの送信情報設定処理 ---------- //
     try {

@@ -20,9 +20,6 @@ namespace Belravio
 				if (instance == null)
 				{
 					instance = (T)FindObjectOfType(typeof(T));
-					if (instance == null)
-					{
-					}
 				}
 				return instance;
 			}

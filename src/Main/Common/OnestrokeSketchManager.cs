@@ -38,9 +38,7 @@ namespace Main.Common
       var route = new List<PointInfo>();
       route.Add(current);
 
-      route = GetRoute(allPoints, allLines, routeCount, route);
-      
-      return route;
+      return GetRoute(allPoints, allLines, routeCount, route);
     }
 
     public static int GetRouteCount(List<LineInfo> allLines)

@@ -360,14 +360,7 @@ namespace Main.Data
                 return false;
             }
 
-            bool b = other.GetHashCode() == this.GetHashCode();
-
-            if (b)
-            {
-                return true;
-            }
-
-            return false;
+            return other.GetHashCode() == this.GetHashCode();
         }
     }
 

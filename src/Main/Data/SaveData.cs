@@ -257,8 +257,7 @@ namespace Main.Data
 
         public int GetClearCount()
         {
-            var count = clearInfo.Sum(level => level.stageClearInfo.Count);
-            return count;
+            return clearInfo.Sum(level => level.stageClearInfo.Count);
         }
 
         public int GetMaxClearStageNumber(int areaNumber)

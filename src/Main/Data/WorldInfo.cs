@@ -43,9 +43,8 @@ namespace Main.Data
         /// </summary>
         public StageInfo FirstStageOfOneWay()
         {
-            var stage = areas.SelectMany(areaInfo => areaInfo.stages)
+            return areas.SelectMany(areaInfo => areaInfo.stages)
                 .FirstOrDefault(stageInfo => stageInfo.lines.Any(lineInfo => lineInfo.type == LineInfo.Type.OneWay));
-            return stage;
         }
 
         /// <summary>
@@ -53,9 +52,8 @@ namespace Main.Data
         /// </summary>
         public StageInfo FirstStageOfMultiLine()
         {
-            var stage = areas.SelectMany(areaInfo => areaInfo.stages)
+            return areas.SelectMany(areaInfo => areaInfo.stages)
                 .FirstOrDefault(stageInfo => stageInfo.lines.Any(lineInfo => lineInfo.type == LineInfo.Type.Twice));
-            return stage;
         }
     }
 }

@@ -183,10 +183,9 @@ namespace Main.Game
         private void Awake()
         {
             //問題作成プレハブの読み込み
-            GameObject prefab = currentPointPrefab;
             // Creates the route-end marker once; SetUpStage only recolors and repositions it
             // afterwards.
-            var currentPointObject = Instantiate(prefab, currentPointRoot, false);
+            var currentPointObject = Instantiate(currentPointPrefab, currentPointRoot, false);
             currentPoint = currentPointObject.GetComponent<CurrentPoint>();
             currentPoint.Play();
 
@@ -344,7 +343,7 @@ namespace Main.Game
             for (int i = 0; i < points.Count; i++) {
                 PointInfo point = points[i];
                
-                GameObject pointObject = Instantiate(pointPrefab) as GameObject;
+                GameObject pointObject = Instantiate(pointPrefab);
                 pointObject.transform.localPosition = point.position;
                 // SetParent with worldPositionStays false keeps the local position set above
                 // inside the points root.
@@ -361,7 +360,7 @@ namespace Main.Game
 
                 // linePrefabMap must hold the line's type, which Awake ensures for Normal, OneWay
                 // and Twice.
-                GameObject lineObj = Instantiate(linePrefabMap[line.type]) as GameObject;
+                GameObject lineObj = Instantiate(linePrefabMap[line.type]);
                 lineObj.name = "line" + i;
                 lineObj.transform.SetParent(linesRootObject.transform, false);
                 // Stretches the line's RectTransform between its two end positions; 3f is the
@@ -676,15 +675,13 @@ namespace Main.Game
             ClearAnimation();
             GAWrapper.LogStageEvent(GAWrapper.EventAction.clear_stage, SceneData.AreaNumber+1, SceneData.StageNumber+1);
             // Whole seconds of play, truncated, with paused time left out.
-            long sec = PastTimeSec();
-            GAWrapper.LogStageEvent(GAWrapper.EventAction.clear_time, SceneData.AreaNumber + 1, SceneData.StageNumber + 1, sec);
+            GAWrapper.LogStageEvent(GAWrapper.EventAction.clear_time, SceneData.AreaNumber + 1, SceneData.StageNumber + 1, PastTimeSec());
         }
 
         private long PastTimeSec()
         {
             // For example, a start at 10s, a current time of 100s and 20s spent paused give 70.
-            long time = (long)(Time.realtimeSinceStartup - startStageTimeSec - suspendTimeSecTotal);
-            return time;
+            return (long)(Time.realtimeSinceStartup - startStageTimeSec - suspendTimeSecTotal);
         }
 
         //ヒントを表示

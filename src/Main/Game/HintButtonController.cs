@@ -26,7 +26,7 @@ namespace Main.Game
 
 		private void Start()
 		{
-			Main.Data.SaveData.Instance.OnHintItemCountChange += new Action<bool>(this.OnHintItemCountChange);
+			Main.Data.SaveData.Instance.OnHintItemCountChange += this.OnHintItemCountChange;
 		}
 
 		private void OnEnable()

@@ -81,7 +81,7 @@ namespace Main.Game
 				IAPItemMaster.ItemElement info = (from item in itemMaster
 				where item.Category == IAPItemMaster.ItemElement.ItemCategory.UnLockLevel
 				where item.Extra == this.areaNumber
-				select item).FirstOrDefault<IAPItemMaster.ItemElement>();
+				select item).FirstOrDefault();
 				SceneData.DialogManager.ShowLockedDialog(this.areaNumber, info);
 			}
 			else

@@ -40,7 +40,7 @@ namespace Main.Game
 
 			for (int i = 0; i < SceneData.WorldInfo.areas.Count; i++)
 			{
-				GameObject levelListItem = UnityEngine.Object.Instantiate(levelListItemPrefab) as GameObject;
+				GameObject levelListItem = UnityEngine.Object.Instantiate(levelListItemPrefab);
 				// Passing false keeps the prefab's local layout values instead of keeping its
 				// world position.
 				levelListItem.transform.SetParent(levelListRootObject.transform, false);

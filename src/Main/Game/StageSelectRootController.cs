@@ -36,7 +36,7 @@ namespace Main.Game
 
 			for (int i = 0; i < SceneData.CurrentArea.stages.Count; i++)
 			{
-				GameObject stageListItem = UnityEngine.Object.Instantiate(stageListItemPrefab) as GameObject;
+				GameObject stageListItem = UnityEngine.Object.Instantiate(stageListItemPrefab);
 				// Named by the stage number as shown, so each row can be told apart.
 				stageListItem.name = "Stage" + (i + 1);
 				stageListItem.transform.SetParent(stageListRootObject.transform, false);
