@@ -124,7 +124,7 @@ public class ClearDialogController : MonoBehaviour
     public void ShowYesButtonOnly()
     {
         cancelButton.SetActive(false);
-        reviewButtonText.text = TextData.Text(101);
+        reviewButtonText.text = TextData.Text(TextData.Label.OK);
         // Places the remaining button where the hidden cancel button was.
         reviewButton.transform.localPosition = cancelButton.transform.localPosition;
     }
@@ -140,7 +140,7 @@ public class ClearDialogController : MonoBehaviour
 
         StringBuilder sdbMessage = new StringBuilder();
 
-        if (messageHeaderCode != -1)
+        if (messageHeaderCode != (int)TextData.Label.Unknown)
         {
             sdbMessage.AppendFormat(TextData.Text(messageHeaderCode), areaNumber + 1, areaNumber + 2,
                 Main.Data.SaveData.Instance.HintItemCount);
@@ -150,7 +150,7 @@ public class ClearDialogController : MonoBehaviour
             sdbMessage.AppendLine();
         }
 
-        if (messageBodyCode != -1)
+        if (messageBodyCode != (int)TextData.Label.Unknown)
         {
             sdbMessage.AppendFormat(TextData.Text(messageBodyCode), (areaNumber + 1), (areaNumber + 2),
                 Main.Data.SaveData.Instance.HintItemCount);

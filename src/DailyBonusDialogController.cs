@@ -19,8 +19,8 @@ public class DailyBonusDialogController : MonoBehaviour
 
         titleText.text = TextData.Text(100);
         // Fills only {2} of the format with the hint count in bold green; {0} and {1} get null.
-        messageText.text = string.Format(TextData.Text(410), null, null, "<color=#26af55><b>" + Main.Data.SaveData.Instance.HintItemCount.ToString() + "</b></color>");
-        okButtonText.text = TextData.Text(101);
+        messageText.text = string.Format(TextData.Text(TextData.Label.ClearHintAddDialogMessage2), null, null, "<color=#26af55><b>" + Main.Data.SaveData.Instance.HintItemCount.ToString() + "</b></color>");
+        okButtonText.text = TextData.Text(TextData.Label.OK);
 
         okButton.onClick.AddListener((() => { 
             Hide();

@@ -93,12 +93,12 @@ public class ShopRootController : MonoBehaviour
 					SaveData.Instance.AddHintItem(1, true);
 					// The new count is argument {2}, with slots 0 and 1 null, so the text for code
 					// 410 must place the count there.
-					Main.Game.SceneData.DialogManager.ShowInfoDialog(TextData.Text(409), string.Format(TextData.Text(410), new object[]
+					Main.Game.SceneData.DialogManager.ShowInfoDialog(TextData.Text(TextData.Label.HintAddedDialogTitle), string.Format(TextData.Text(TextData.Label.ClearHintAddDialogMessage2), new object[]
 					{
 						null,
 						null,
 						SaveData.Instance.HintItemCount
-					}), TextData.Text(101), true, null);
+					}), TextData.Text(TextData.Label.OK), true, null);
 					this.PlayPointEffect();
 					GAWrapper.LogShopEvent(GAWrapper.FakeProductIdHint1, GAWrapper.ShopLabel.success);
 				}

@@ -22,7 +22,7 @@ public class TutorialDialogController : MonoBehaviour
 
 	public void Show()
 	{
-		this.okButtonText.text = TextData.Text(101);
+		this.okButtonText.text = TextData.Text(TextData.Label.OK);
 		base.gameObject.SetActive(true);
 	}
 

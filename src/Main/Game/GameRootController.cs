@@ -1031,8 +1031,8 @@ namespace Main.Game
                 if (resultDialogType == ClearDialogController.ClearDialogType.HintPointByMovieAdsLuckyChance)
                 {
                     SaveData.Instance.AddHintItem(1, true);
-                    string message = string.Format(TextData.Text(410), null, null, SaveData.Instance.HintItemCount);
-                    SceneData.DialogManager.ShowInfoDialog(TextData.Text(409), message, TextData.Text(101), true, OnCloseAllDialog);
+                    string message = string.Format(TextData.Text(TextData.Label.ClearHintAddDialogMessage2), null, null, SaveData.Instance.HintItemCount);
+                    SceneData.DialogManager.ShowInfoDialog(TextData.Text(TextData.Label.HintAddedDialogTitle), message, TextData.Text(TextData.Label.OK), true, OnCloseAllDialog);
                 }
                 else
                 {
