@@ -88,17 +88,17 @@ public class IAPInitializer : MonoBehaviour {
     try {
       // First throws when no item has this Unity IAP id; that exception, like the one for an
       // unknown category, is caught below and becomes false.
-      var itemElementToBuy = itemMaster.First(itemElement => id == itemElement.IdUnityIAP);
+      var itemelementToBuy = itemMaster.First(itemElement => id == itemElement.IdUnityIAP);
 
-      switch (itemElementToBuy.Category) {
+      switch (itemelementToBuy.Category) {
         case IAPItemMaster.ItemElement.ItemCategory.UnLockLevel:
-          IncreaseUnlock(itemElementToBuy);
+          IncreaseUnlock(itemelementToBuy);
           break;
         case IAPItemMaster.ItemElement.ItemCategory.RemoveADs:
           IncreaseRemoveADs();
           break;
         case IAPItemMaster.ItemElement.ItemCategory.Hint:
-          IncreaseHint(itemElementToBuy);
+          IncreaseHint(itemelementToBuy);
           break;
         default:
           throw new ArgumentOutOfRangeException();
@@ -113,9 +113,9 @@ public class IAPInitializer : MonoBehaviour {
   /// <summary>
   /// ヒント加算
   /// </summary>
-  /// <param name="itemElementToBuy"></param>
-  void IncreaseHint(IAPItemMaster.ItemElement itemElementToBuy) {
-    SaveData.Instance.AddHintItem(itemElementToBuy.Extra, true);
+  /// <param name="itemelementToBuy"></param>
+  void IncreaseHint(IAPItemMaster.ItemElement itemelementToBuy) {
+    SaveData.Instance.AddHintItem(itemelementToBuy.Extra, true);
     SaveData.Instance.Save();
   }
 

@@ -174,7 +174,9 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 
     var error = default(IAPSecurityException);
     try {
-      validator.Validate(receipt);
+      var result = validator.Validate(receipt);
+      foreach (var productReceipt in result) {
+      }
     }
     catch (IAPSecurityException e) {
       error = e;
